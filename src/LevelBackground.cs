@@ -1,0 +1,74 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Flashes the background materials toward white and back. These are shared assets, so colours are
+/// reset in Start.
+/// </summary>
+public class LevelBackground : MonoBehaviour
+{
+	public static LevelBackground instance;
+	public Material[] flashEffects;
+	private Color[] startColor;
+	private bool flashPlaying;
+	private void Awake()
+	{
+		if (!instance)
+		{
+			instance = this;
+		}
+	}
+	private void Start()
+	{
+		flashPlaying = false;
+		startColor = new Color[flashEffects.Length];
+		for (int i = 0; i < flashEffects.Length; i++)
+		{
+			// Every material starts at mid-grey (about 128/255), whatever its asset colour.
+			startColor[i] = new Color(0.502f, 0.502f, 0.502f);
+			flashEffects[i].color = startColor[i];
+		}
+	}
+	public void PlayFlashEffect()
+	{
+		if (!flashPlaying)
+		{
+			StartCoroutine(DoPlayFlashEffect());
+		}
+	}
+	public IEnumerator DoPlayFlashEffect()
+	{
+		flashPlaying = true;
+		var array = new Color[flashEffects.Length];
+		for (int i = 0; i < flashEffects.Length; i++)
+		{
+			array[i] = flashEffects[i].color;
+		}
+		// ms is in seconds and is also the Lerp factor, so each half only gets to about 20% white
+		// over roughly 0.2 s.
+		float maxMs = 0.2f;
+		for (float ms = 0f; ms <= maxMs; ms += Time.deltaTime)
+		{
+			for (int i = 0; i < flashEffects.Length; i++)
+			{
+				flashEffects[i].color = Color.Lerp(array[i], Color.white, ms);
+			}
+			yield return 0;
+		}
+		for (float ms = 0f; ms <= maxMs; ms += Time.deltaTime)
+		{
+			for (int i = 0; i < flashEffects.Length; i++)
+			{
+				flashEffects[i].color = Color.Lerp(Color.white, array[i], ms);
+			}
+			yield return 0;
+		}
+		// The start colours are restored at the end, since the fade back stops at roughly 20% and
+		// would leave a tint.
+		for (int i = 0; i < flashEffects.Length; i++)
+		{
+			flashEffects[i].color = startColor[i];
+		}
+		flashPlaying = false;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PrefabPreloads : MonoBehaviour
+{
+	public GameObject[] preloads;
+}

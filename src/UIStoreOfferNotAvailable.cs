@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIStoreOfferNotAvailable : MonoBehaviour
+{
+    public Button button;
+    public Text availableInText;
+
+    void OnEnable()
+    {
+        // The button stays disabled for as long as this panel is shown.
+        button.interactable = false;
+    }
+
+    void Update()
+    {
+        availableInText.text = "Currently not available.";
+
+        // Seconds holds only the seconds part of the span, so minutes come from Minutes.
+        TimeSpan ts = SaveData.airStrikeOffer.nextRecharge - DateTime.UtcNow;
+        int secs = ts.Seconds;
+        if (secs >= 0)
+        {
+            // For example, 2 minutes 5 seconds left shows "Available in 2:05".
+            availableInText.text = "Available in " + ts.Minutes + ":" + ((secs < 10) ? "0" + secs : secs.ToString());
+        }
+        else
+        {
+            availableInText.text = "Currently not available.";
+        }
+    }
+}
