@@ -129,7 +129,7 @@ public class Zombie : MonoBehaviour
     /// Returns false while kills are locked out or when armour absorbs the hit, and true otherwise.
     /// Force is scaled by 15.
     /// </summary>
-    public bool KillZombie(bool fromAirStrike, float forceMag, Vector3 forceDir, Vector3 explosionPos, bool headShot, bool projectileKill, bool overrideKillTime=false, bool explosion=false)
+    public bool KillZombie(bool fromAirStrike, float forceMag, Vector3 forceDir, Vector3 explosionPos, bool headShot=false, bool projectileKill=false, bool overrideKillTime=false, bool explosion=false)
     {
         if (!overrideKillTime && Time.time < killEnabledTime)
         {

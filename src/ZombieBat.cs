@@ -1,0 +1,6 @@
+/// <summary>
+/// A flying zombie, killed the same way as Zombie.
+/// </summary>
+public class ZombieBat : Zombie
+{
+}
