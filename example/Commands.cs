@@ -31,7 +31,10 @@ public static class Commands
             case "wait":
                 for (int i = (int)Math.Round(F(w[1]) / Host.FrameStep); i > 1; i--) Host.Frame();
                 break;
-            case "show": Show(w.Length > 1 ? Host.Find(w[1]) : null); return true;
+            case "show":
+                if (w.Length == 1) Show(null);
+                else if (Active(w[1]) != null) Show(Host.Find(w[1]));
+                return true;
             default: Host.Log("unknown command: " + w[0]); return true;
         }
         Host.Frame();

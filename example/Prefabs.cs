@@ -171,7 +171,14 @@ public static class Prefabs
     private static void LevelObjects()
     {
         Host.RegisterPrefab("Wall", go => { go.AddComponent<BoxCollider>(); go.AddComponent<LevelBoxCollider>(); });
-        Host.RegisterPrefab("Crate", go => { Box(go, 1.5f, 1.5f); go.AddComponent<LevelSaveable>(); go.AddComponent<Crate>(); });
+        Host.RegisterPrefab("Crate", go =>
+        {
+            Box(go, 1.5f, 1.5f);
+            Sound(go);
+            go.AddComponent<LevelSaveable>();
+            go.AddComponent<Crate>();
+            go.AddComponent<SoundOnProjectile>();
+        });
         Host.RegisterPrefab("CrateBreakable", go =>
         {
             Box(go, 1.5f, 1.5f);

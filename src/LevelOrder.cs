@@ -14,13 +14,13 @@ public class LevelOrder
 	private static Dictionary<int, int[]> starShots = new Dictionary<int, int[]>()
 	{
 		{0, new int[] {1, 2}},
-		{1, new int[] {1, 2}},
+		{1, new int[] {2, 3}},
 		{2, new int[] {2, 3}},
-		{60, new int[] {1, 2}},
-		{120, new int[] {2, 3}},
-		{180, new int[] {1, 2}},
+		{60, new int[] {2, 3}},
+		{120, new int[] {1, 2}},
+		{180, new int[] {2, 3}},
 		{240, new int[] {1, 2}},
-		{480, new int[] {1, 2}},
+		{480, new int[] {2, 3}},
 	};
 
 	public static string SetCurrentIndex(int index)

@@ -155,6 +155,7 @@ public class MenuTests
         Assert.True(Game.Active("ThemeSelect"));
         g.Run("key escape");
         Assert.True(Game.Active("MainPanel"));
+        Assert.True(g.Logged("[ads] back pressed: no ad on screen"));
     }
 
     [Fact]

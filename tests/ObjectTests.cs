@@ -37,7 +37,7 @@ public class ObjectTests
         using var g = new Game();
         g.PlayLevel(1, 2).Run(Game.Aim(1, -9), "wait 0.6");
         Assert.Empty(Object.FindObjectsOfType<Projectile>());
-        Assert.NotNull(Host.Find("Crate"));
+        Assert.True(Host.Find("Crate").audio.isPlaying);
 
         g.Restart();
         g.PlayLevel(1, 1, 3).Run(Game.Aim(3, -8.5f), "wait 1.5");
@@ -120,7 +120,7 @@ public class ObjectTests
         Assert.Equal(1500, ScoreManager.GetScore());
         Assert.NotNull(Host.Find("Barrel"));
         Assert.Null(Host.Find("Zombie").GetComponent<Zombie>());
-        Assert.Empty(Host.Find("Zombie").GetComponentsInChildren<HingeJoint>().Where(j => j.name == "Legs"));
+        Assert.DoesNotContain(Host.Find("Zombie").GetComponentsInChildren<HingeJoint>(), j => j.name == "Legs");
     }
 
     [Fact]
