@@ -102,10 +102,12 @@ public static class Commands
         Input.SetTouch(x2, y2, false, false, true);
     }
 
-    /// <summary>Prints the active objects as a tree, with texts and button and toggle states.</summary>
+    /// <summary>Prints the active objects as a tree, with texts and button and toggle states; the
+    /// whole screen also shows the GUI labels of the last frame.</summary>
     public static void Show(GameObject root)
     {
         foreach (var go in root != null ? new[] { root } : Host.Roots) Show(go, 0);
+        if (root == null) foreach (var label in GUILayout.Labels) Host.Log("GUI: " + label);
     }
 
     private static void Show(GameObject go, int depth)

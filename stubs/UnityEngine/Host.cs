@@ -134,12 +134,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        /// <summary>The application going to the background (true) or back (false).</summary>
-        public static void Pause(bool paused)
-        {
-            foreach (var b in Behaviours(false)) Send(b, "OnApplicationPause", paused);
-        }
-
         /// <summary>Live objects by name, active ones only unless asked.</summary>
         public static GameObject Find(string objectName, bool includeInactive = false)
         {
@@ -419,7 +413,8 @@ namespace UnityEngine
                     if (g != rootOriginal)
                     {
                         var parent = (Transform)map[g.transform.parent];
-                        SetParentRaw(copy.transform, parent);
+                        copy.transform.parentTransform = parent;
+                        parent.children.Add(copy.transform);
                     }
                     foreach (var c in g.components)
                     {
@@ -442,12 +437,6 @@ namespace UnityEngine
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
             foreach (var g in copies) Wake(g);
             return map[original];
-        }
-
-        private static void SetParentRaw(Transform child, Transform parent)
-        {
-            typeof(Transform).GetField("parentTransform", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(child, parent);
-            parent.children.Add(child);
         }
 
         /// <summary>The engine's own components copy their whole state; scripts their public fields.</summary>

@@ -176,7 +176,7 @@ namespace UnityEngine
     {
         private Vector3 localPosition;
         private Quaternion localRotation = Quaternion.identity;
-        private Transform parentTransform;
+        internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localScale = Vector3.one;
 

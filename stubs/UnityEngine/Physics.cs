@@ -75,7 +75,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public static class Physics
@@ -146,8 +145,8 @@ namespace UnityEngine
                     }
                     if (a.Intersects(b)) Bounce(body, a, b, other.rigidbody);
                     if (!entered) continue;
-                    Host.SendToObject(own.gameObject, "OnCollisionEnter", new Collision { gameObject = other.gameObject, collider = other });
-                    Host.SendToObject(other.gameObject, "OnCollisionEnter", new Collision { gameObject = body.gameObject, collider = own });
+                    Host.SendToObject(own.gameObject, "OnCollisionEnter", new Collision { gameObject = other.gameObject });
+                    Host.SendToObject(other.gameObject, "OnCollisionEnter", new Collision { gameObject = body.gameObject });
                 }
             }
         }
@@ -197,7 +196,7 @@ namespace UnityEngine
                 if (miss || near > best) continue;
                 best = near;
                 found = true;
-                hit = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near };
+                hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * near };
             }
             return found;
         }
