@@ -77,11 +77,6 @@ public static class Scenes
         return script;
     }
 
-    private static Button Button(GameObject go)
-    {
-        return go.GetComponent<Button>() ?? go.AddComponent<Button>();
-    }
-
     private static void Managers()
     {
         Add<GameManager>("GameManager");

@@ -157,9 +157,9 @@ namespace UnityEngine
                 foreach (var g in Tree(child.gameObject)) yield return g;
         }
 
-        internal static IEnumerable<Component> FindAll(Type type, bool includeInactive = false)
+        internal static IEnumerable<Component> FindAll(Type type)
         {
-            return objects.Where(g => !g.destroyed && (includeInactive || g.activeInHierarchy)).ToList()
+            return objects.Where(g => !g.destroyed && g.activeInHierarchy).ToList()
                 .SelectMany(g => g.components.Where(c => !c.destroyed && type.IsInstanceOfType(c)));
         }
 
@@ -255,23 +255,23 @@ namespace UnityEngine
         internal static void Added(Component c)
         {
             var b = c as MonoBehaviour;
-            if (b == null || loading || c.gameObject.prefab || !c.gameObject.activeInHierarchy) return;
-            b.awoken = true;
-            Send(b, "Awake");
+            if (b == null || loading || c.gameObject.prefab) return;
+            Enable(b);
+        }
+
+        /// <summary>Awake (the first time) then OnEnable, for a script whose object is active in the hierarchy.</summary>
+        private static void Enable(MonoBehaviour b)
+        {
+            if (b.destroyed || !b.gameObject.activeInHierarchy) return;
+            if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
             if (!b.destroyed && b.gameObject.activeInHierarchy) Send(b, "OnEnable");
         }
 
-        /// <summary>Awake (once) and OnEnable for the scripts of an object that is active in the hierarchy.</summary>
+        /// <summary>Wakes the scripts of a loaded or copied object that have not woken yet.</summary>
         private static void Wake(GameObject go)
         {
-            if (go.destroyed || go.prefab || !go.activeInHierarchy) return;
-            foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
-            {
-                if (b.destroyed || b.awoken || !go.activeInHierarchy) continue;
-                b.awoken = true;
-                Send(b, "Awake");
-                if (!b.destroyed && go.activeInHierarchy) Send(b, "OnEnable");
-            }
+            if (go.destroyed || go.prefab) return;
+            foreach (var b in go.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList()) Enable(b);
         }
 
         /// <summary>Runs a change, then sends OnEnable (Awake first if due) or OnDisable to every
@@ -288,12 +288,7 @@ namespace UnityEngine
                 if (go.destroyed || before[i] == go.activeInHierarchy) continue;
                 if (go.activeInHierarchy)
                 {
-                    foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
-                    {
-                        if (b.destroyed || !go.activeInHierarchy) continue;
-                        if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
-                        if (!b.destroyed && go.activeInHierarchy) Send(b, "OnEnable");
-                    }
+                    foreach (var b in go.components.OfType<MonoBehaviour>().ToList()) Enable(b);
                 }
                 else
                 {

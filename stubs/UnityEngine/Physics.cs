@@ -123,9 +123,9 @@ namespace UnityEngine
 
         private static void Meet(Rigidbody body, List<Collider> colliders, HashSet<(Collider, Collider)> touching)
         {
+            Transform root = Root(body.transform);
             foreach (var own in body.gameObject.components.OfType<Collider>().ToList())
             {
-                Transform root = Root(body.transform);
                 foreach (var other in colliders)
                 {
                     if (own.destroyed || body.gameObject.dying) return;
