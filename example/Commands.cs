@@ -1,9 +1,6 @@
 // The host's part of what a player does: one typed command a line, each followed by its frames.
 using System;
-using System.Collections;
 using System.Globalization;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,7 +14,7 @@ public static class Commands
         switch (w[0])
         {
             case "quit": return false;
-            case "click": Click(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+            case "click": Click(w[1]); break;
             case "toggle": Toggle(w[1]); break;
             case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4])); break;
             case "key":
@@ -50,35 +47,25 @@ public static class Commands
         return go;
     }
 
-    /// <summary>A UI button whose click calls method (with arg) on a script of the object.</summary>
-    private static void Click(string name, string method, string arg)
+    /// <summary>Presses the button of that name that is on screen and can be pressed, and runs
+    /// what the scene wired to its click.</summary>
+    private static void Click(string name)
     {
-        var go = Active(name);
-        if (go == null) return;
-        var button = go.GetComponent<Button>();
-        if (button != null && !button.interactable)
+        var button = Host.Find(name)?.GetComponent<Button>();
+        if (button == null || !button.interactable)
         {
-            Host.Log(name + " is not interactable");
+            Host.Log("nothing named " + name + " can be pressed");
             return;
         }
-        foreach (var script in go.GetComponents<MonoBehaviour>())
+        try
         {
-            var m = script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-            if (m == null) continue;
-            object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-            try
-            {
-                if (m.Invoke(script, args) is IEnumerator routine) script.StartCoroutine(routine);
-            }
-            catch (TargetInvocationException e)
-            {
-                Host.Errors.Add(e.InnerException.ToString());
-                Host.Log("Exception in " + method + ": " + e.InnerException.Message);
-            }
-            return;
+            button.onClick.Invoke();
         }
-        Host.Log("no method " + method + " on " + name);
+        catch (Exception e)
+        {
+            Host.Errors.Add(e.ToString());
+            Host.Log("Exception in " + name + ": " + e.Message);
+        }
     }
 
     /// <summary>Flips the toggle and runs what the scene wired to it.</summary>

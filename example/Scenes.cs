@@ -40,6 +40,16 @@ public static class Scenes
         return audio;
     }
 
+    /// <summary>Makes the object a button whose click runs the calls, as the scene wires onClick.</summary>
+    public static GameObject Wire(GameObject go, params UnityAction[] calls)
+    {
+        var button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+        foreach (var call in calls) button.onClick.AddListener(call);
+        return go;
+    }
+
+    public static GameObject Wire(string name, GameObject parent, params UnityAction[] calls) { return Wire(Obj(name, parent), calls); }
+
     public static Text Label(string name, GameObject parent, string text = "")
     {
         var t = Add<Text>(name, parent);
@@ -89,10 +99,10 @@ public static class Scenes
         Add<StoreController>("StoreController");
     }
 
-    /// <summary>The store panel: four packs (the first chosen), the offers and the count.</summary>
-    private static GameObject Store(GameObject parent, string name)
+    /// <summary>The store panel: four packs (the first chosen), the offers, the count, buy and close.</summary>
+    private static GameObject Store(GameObject parent, UnityAction close, UnityAction video, UnityAction facebook, UnityAction twitter)
     {
-        var store = Add<StorePopup>(name, parent);
+        var store = Add<StorePopup>("Store", parent);
         store.items = new[] { 5, 10, 50, 100 }.Select(n =>
         {
             var item = Add<StoreToggleItem>("Pack" + n, store.gameObject);
@@ -113,17 +123,22 @@ public static class Scenes
         var notAvailable = Add<UIStoreOfferNotAvailable>("VideoNotAvailable", store.gameObject);
         notAvailable.button = notAvailable.gameObject.AddComponent<Button>();
         store.videoNotAvailableButton = Fill(notAvailable).gameObject;
-        store.facebookButton = Obj("FacebookButton", store.gameObject);
-        store.twitterButton = Obj("TwitterButton", store.gameObject);
-        store.videoButton = Obj("VideoButton", store.gameObject);
+        store.facebookButton = Wire("FacebookButton", store.gameObject, facebook);
+        store.twitterButton = Wire("TwitterButton", store.gameObject, twitter);
+        store.videoButton = Wire("VideoButton", store.gameObject, video);
+        Wire("BuyButton", store.gameObject, store.BuyButton);
+        Wire("CloseStoreButton", store.gameObject, close);
         Label("AirStrikeCount", store.gameObject).gameObject.AddComponent<AirStrikeCount>();
         Fill(store);
         return store.gameObject;
     }
 
-    private static GameObject MorePlays(GameObject parent)
+    private static GameObject MorePlays(GameObject parent, UnityAction video, UnityAction close)
     {
-        return Fill(Add<UIMorePlaysPopup>("MorePlays", parent)).gameObject;
+        var popup = Fill(Add<UIMorePlaysPopup>("MorePlays", parent));
+        Wire("PlaysVideoButton", popup.availablePanel, video);
+        Wire("ClosePlaysButton", popup.gameObject, close);
+        return popup.gameObject;
     }
 
     // ---- scene 0: the main menu ----
@@ -181,6 +196,7 @@ public static class Scenes
             theme.themeName = "theme_" + n;
             theme.starUnlockCount = starsNeeded[n - 1];
             theme.themeButton = theme.gameObject.AddComponent<Button>();
+            theme.themeButton.onClick.AddListener(new UnityAction[] { theme.Theme1Button, theme.Theme2Button, theme.Theme3Button, theme.Theme4Button }[n - 1]);
             theme.unlockedSection = Obj("Unlocked", theme.gameObject);
             theme.totalScore = Label("TotalScore", theme.unlockedSection);
             theme.totalStars = Label("TotalStars", theme.unlockedSection);
@@ -188,9 +204,17 @@ public static class Scenes
             theme.starsToUnlockText = Label("StarsToUnlock", theme.lockedSection);
             return theme;
         }).ToArray();
+        Wire("ThemeBackButton", themes, menu.ShowMainMenu);
 
         var main = Obj("MainPanel", canvas);
-        Add<QuitButton>("QuitButton", main);
+        Wire("PlayButton", main, menu.ShowThemeSelect);
+        Wire("StoreButton", main, menu.ShowStore);
+        Wire("MoreGamesButton", main, menu.ShowMoreGames);
+        Wire("SequelButton", main, menu.GetSZ2);
+        Wire("LeaderboardButton", main, menu.GameCenter);
+        Wire("ExitButton", main, menu.QuitApp);
+        var quit = Add<QuitButton>("QuitButton", main);
+        Wire(quit.gameObject, quit.QuitApp);
         Add<GameCenterButton>("GameCenterButton", main);
         Add<RemoveTapjoyButton>("TapjoyButton", main);
         Add<FacebookLikeButton>("FacebookLike", main);
@@ -206,12 +230,13 @@ public static class Scenes
         Label("Version", main, "2.0.1").gameObject.AddComponent<AdjustPositionFreeVersion>().posOffset = new Vector3(0, -0.5f, 0);
         Label("PlatformNote", main, "Android").gameObject.AddComponent<MoveObjectByPlatform>().androidOffset = new Vector3(0.5f, 0, 0);
         Add<LoadPlatformPrefab>("PlatformButtons", main).android = "MenuButtonsAndroid";
-        Fill(Add<UIEnergyMainMenu>("Plays", main));
+        Wire(Fill(Add<UIEnergyMainMenu>("Plays", main)).moreButton.gameObject, menu.ShowMorePlays);
 
         var levels = Add<LevelSelectManager>("LevelSelect", canvas);
         levels.scrollRect = levels.gameObject.AddComponent<ScrollRect>();
         levels.scrollObject = Add<RectTransform>("ScrollContent", levels.gameObject);
         Fill(levels);
+        Wire("LevelBackButton", levels.gameObject, menu.ShowThemeSelect);
         Add<Chapter2Free>("Chapter1Note", levels.gameObject);
         for (int i = 0; i < 60; i++)
         {
@@ -219,6 +244,7 @@ public static class Scenes
             button.levelIndex = i;
             button.levelSelectManager = levels;
             button.theButton = button.gameObject.AddComponent<Button>();
+            button.theButton.onClick.AddListener(button.Pressed);
             button.buttonImage = button.gameObject.AddComponent<Image>();
             Fill(button);
         }
@@ -227,8 +253,8 @@ public static class Scenes
         menu.themeSelectPanel = themes;
         menu.levelSelectPanel = levels.gameObject;
         menu.levelSelectManager = levels;
-        menu.storePanel = Store(canvas, "Store");
-        menu.morePlaysPanel = MorePlays(canvas);
+        menu.storePanel = Store(canvas, menu.BackButtonFromStore, menu.ShowAirStrikeVideoAd, menu.ShowFacebook, menu.ShowTwitter);
+        menu.morePlaysPanel = MorePlays(canvas, menu.ShowEnergyVideoAd, menu.CloseMorePlaysPopup);
         menu.loadingImage = Obj("Loading", canvas);
         menu.soundSetting = Add<Toggle>("SoundToggle", canvas);
         menu.soundSetting.onValueChanged.AddListener(menu.UpdateSoundSetting);
@@ -272,16 +298,38 @@ public static class Scenes
         var level = Add<Level>("Level");
         level.introSoundPrefab = Host.Prefab("IntroSound");
         level.scoreSoundPrefab = Host.Prefab("ScoreSound");
-        level.storePanel = Store(canvas, "Store");
+        Wire("PauseButton", canvas, level.PauseMenu);
+        Wire("AirStrikeButton", canvas, level.AskToUseAirStrike);
+        level.storePanel = Store(canvas, level.CloseStorePanel, level.ShowAirStrikeVideoAd, level.ShowFacebook, level.ShowTwitter);
         var amazon = Fill(Add<AmazonXStorePopup>("AmazonStore", canvas));
         level.amazonXStorePanel = amazon.gameObject;
-        level.morePlaysPopup = MorePlays(canvas);
-        level.losePanel = Fill(Add<UILoseMenu>("LosePanel", canvas)).gameObject;
+        level.morePlaysPopup = MorePlays(canvas, level.ShowEnergyVideoAd, level.CloseMorePlaysPopup);
+        var lose = Fill(Add<UILoseMenu>("LosePanel", canvas));
+        level.losePanel = lose.gameObject;
+        Wire("RetryButton", lose.gameObject, level.ReloadLevel);
+        Wire("LoseMenuButton", lose.gameObject, level.MainMenu);
+        Wire(lose.airStrikeOfferButton, level.ShowAirStrikeVideoAd, lose.HideOfferButton);
+        Wire(lose.storeButton, level.ShowStore);
         foreach (var panel in new[] { "startPanel", "pausePanel", "winPanel", "themePanel", "commonFrontPanel", "ratePanelAsk",
             "ratePanelPositive", "ratePanelNegative", "playsSection", "loadingImage" })
         {
             typeof(Level).GetField(panel).SetValue(level, Obj(char.ToUpper(panel[0]) + panel.Substring(1), canvas));
         }
+        Wire("ResumeButton", level.pausePanel, level.ResumeGameFromPause);
+        Wire("RestartButton", level.pausePanel, level.ReloadLevel);
+        Wire("MenuButton", level.pausePanel, level.MainMenu);
+        Wire("PauseStoreButton", level.pausePanel, level.ShowStore);
+        Wire("PauseAirStrikeButton", level.pausePanel, level.AskToUseAirStrike);
+        Wire("NextButton", level.winPanel, level.LoadNextLevel);
+        Wire("WinRestartButton", level.winPanel, level.ReloadLevel);
+        Wire("WinMenuButton", level.winPanel, level.MainMenu);
+        Wire("CloseThemeButton", level.themePanel, level.CloseThemeUnlock);
+        Wire("YesButton", level.ratePanelAsk, level.AskForReviewPositive);
+        Wire("NoButton", level.ratePanelAsk, level.AskForReviewNegative);
+        Wire("RateButton", level.ratePanelPositive, level.AskForReviewPositiveToRateScreen);
+        Wire("RateCloseButton", level.ratePanelPositive, level.AskForReviewPositiveClose);
+        Wire("EmailButton", level.ratePanelNegative, level.AskForReviewNegativeEmail);
+        Wire("EmailCloseButton", level.ratePanelNegative, level.AskForReviewNegativeClose);
         level.startHighscore = Label("StartHighscore", level.startPanel);
         level.levelText = Label("LevelText", level.startPanel);
         level.winMessage = Label("WinMessage", level.winPanel);
@@ -315,7 +363,7 @@ public static class Scenes
             box.transform.position = new Vector3(i * 4 - 2, 0, 0);
             var body = box.AddComponent<Rigidbody>();
             body.useGravity = false;
-            box.AddComponent<MeshRenderer>().materials = new[] { new Material { name = "BoxMaterial" + (i + 1) } };
+            box.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "BoxMaterial" + (i + 1) };
         }
     }
 }

@@ -13,14 +13,21 @@ public sealed class Game : IDisposable
     public readonly List<string> Log = new List<string>();
     public readonly string Dir = Path.Combine(Path.GetTempPath(), "zombietest-" + Guid.NewGuid().ToString("N"));
 
-    public Game() { Start(); }
+    private readonly object scene;
+
+    /// <summary>Starts in scene 0, or in the scene of that name.</summary>
+    public Game(string sceneName = null)
+    {
+        scene = sceneName ?? (object)0;
+        Start();
+    }
 
     private void Start()
     {
         Host.Reset(Dir);
         Host.Log = Log.Add;
         Scenes.Register();
-        Host.LoadScene(0);
+        Host.LoadScene(scene);
         Host.Frame();
     }
 
@@ -51,6 +58,12 @@ public sealed class Game : IDisposable
 
     public static bool Active(string name) { return Host.Find(name) != null; }
 
+    /// <summary>Whether a live object of that name is there, active or not.</summary>
+    public static bool Exists(string name) { return Resources.FindObjectsOfTypeAll(typeof(GameObject)).Any(o => o.name == name); }
+
+    /// <summary>The last line that the banner logged.</summary>
+    public string Banner() { return Log.Last(l => l.StartsWith("[banner]")); }
+
     public static T Find<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
     /// <summary>The drag that aims at a world point: the reticle sits 2 left and 1 up of the touch,
@@ -63,9 +76,9 @@ public sealed class Game : IDisposable
         string ch = chapter == 1 ? "" : chapter.ToString();
         if (theme > 1) SavePlayerData.SetInt("t1stars" + ch, 9);
         if (level > 1) SavePlayerData.SetInt("thm" + theme + "unlock" + ch, level - 1);
-        Run("click MainMenu ShowThemeSelect");
+        Run("click PlayButton");
         if (chapter > 1) Run("toggle Chapter" + chapter + "Tab");
-        return Run("click Theme" + theme + " Theme" + theme + "Button", "click Level" + level + " Pressed", "wait 2.1");
+        return Run("click Theme" + theme, "click Level" + level, "wait 2.1");
     }
 
     public void Dispose()

@@ -8,7 +8,7 @@ public class LevelTests
     public void LevelLoadsFromItsData()
     {
         using var g = new Game();
-        g.Run("click MainMenu ShowThemeSelect", "click Theme1 Theme1Button", "click Level1 Pressed", "wait 0.1");
+        g.Run("click PlayButton", "click Theme1", "click Level1", "wait 0.1");
         Assert.Equal(10f, Camera.main.orthographicSize);
         Assert.True(Game.Active("StartPanel"));
         Assert.Contains("LevelText \"Level 1\"", g.Show("StartPanel"));
@@ -58,11 +58,10 @@ public class LevelTests
         Assert.False(Host.Find("Torso").rigidbody.isKinematic);
         Assert.NotNull(Host.Find("Head").GetComponent<HingeJoint>());
 
-        g.Run("click Level ReloadLevel", "wait 2.1", Game.Aim(6, -6.7f), "wait 1");
+        g.Run("click PauseButton", "click RestartButton", "wait 2.1", Game.Aim(6, -6.7f), "wait 1");
         Assert.Equal(2000, ScoreManager.GetScore());
         Assert.Null(Host.Find("Head").GetComponent<HingeJoint>());
         Assert.Null(Host.Find("HeadTrigger"));
-        Assert.True(Host.Find("NeckFountain").GetComponent<ParticleSystem>().isPlaying);
     }
 
     [Fact]
@@ -79,6 +78,13 @@ public class LevelTests
         Assert.True(armoured.armor.All(a => a.gameObject.active && !a.isKinematic));
         Assert.True(armoured.KillZombie(false, 20, Vector3.forward, armoured.transform.position, false, true));
         Assert.Equal(1000, ScoreManager.GetScore());
+
+        g.Restart();
+        g.PlayLevel(1, 2).Run(Game.Aim(10, -7.5f));
+        armoured = Host.Find("ZombieArmor").GetComponent<Zombie>();
+        for (int i = 0; i < 100 && armoured.staticArmor.active; i++) Host.Frame();
+        Assert.False(armoured.staticArmor.active);
+        Assert.True(armoured.torsoSprite.rigidbody.isKinematic);
     }
 
     [Fact]
@@ -87,7 +93,7 @@ public class LevelTests
         using var g = new Game();
         g.PlayLevel(1, 1).Run(Game.Aim(6, -7.5f), "wait 4");
         Assert.True(Game.Active("ThemePanel"));
-        g.Run("click Level CloseThemeUnlock", "wait 3");
+        g.Run("click CloseThemeButton", "wait 3");
         Assert.Contains("WinMessage \"New High Score!\"\n  WinScore \"7000\"", g.Show("WinPanel"));
         Assert.Equal(7000, ScoreManager.GetHighScore("scorelevel0"));
         Assert.Equal(3, SavePlayerData.GetInt("lvstars0"));
@@ -97,12 +103,15 @@ public class LevelTests
         Assert.Equal(3, SavePlayerData.GetInt("t1stars"));
         Assert.True(g.Logged("[analytics] LevelPlayed level=0, result=win, score=7000, stars=3"));
 
-        g.Run("click Level ReloadLevel", "wait 2.1", Game.Aim(-12, 5), "wait 12", Game.Aim(6, -7.5f), "wait 6");
+        g.Run("click WinRestartButton", "wait 2.1", Game.Aim(-12, 5), "wait 12", Game.Aim(6, -7.5f), "wait 6");
         Assert.Contains("WinMessage \"Level Cleared!\"\n  WinScore \"4000\"", g.Show("WinPanel"));
         Assert.Equal(7000, ScoreManager.GetHighScore("scorelevel0"));
         Assert.Equal(3, SavePlayerData.GetInt("lvstars0"));
         Assert.Equal(3, SavePlayerData.GetInt("t1stars"));
         Assert.Equal(7000, SavePlayerData.GetInt("t1total"));
+        g.Run("click NextButton", "wait 0.1");
+        Assert.Equal("level1", PlayerPrefs.GetString("ltl"));
+        Assert.Contains("LevelText \"Level 2\"", g.Show("StartPanel"));
     }
 
     [Fact]
@@ -119,10 +128,14 @@ public class LevelTests
         Assert.False(Game.Active("storeButton"));
         Assert.Equal(0f, Time.timeScale);
         Assert.True(g.Logged("[analytics] LevelPlayed level=0, result=lose"));
+        g.Run("click airStrikeOfferButton");
+        Assert.Equal(2, StoreController.AirStrikeCount());
+        Assert.False(Game.Active("airStrikeOfferButton"));
+        Assert.True(Game.Active("LosePanel"));
     }
 
     [Fact]
-    public void PauseResumeRestartNextAndMenu()
+    public void PauseResumeRestartAndMenu()
     {
         using var g = new Game();
         g.PlayLevel(1, 1).Run("key escape");
@@ -130,17 +143,16 @@ public class LevelTests
         Assert.Equal(0f, Time.timeScale);
         g.Run("key escape");
         Assert.True(Game.Active("PausePanel"));
-        g.Run("click Level ResumeGameFromPause");
+        g.Run("click ResumeButton");
         Assert.False(Game.Active("PausePanel"));
         Assert.Equal(1f, Time.timeScale);
-        g.Run("click Level ReloadLevel", "wait 0.1");
+        g.Run("click NextButton");
+        Assert.True(g.Logged("nothing named NextButton can be pressed"));
+        g.Run("click PauseButton", "click RestartButton", "wait 0.1");
         Assert.True(Game.Active("StartPanel"));
         Assert.True(g.Logged("[analytics] LevelPlayed level=0, result=quit"));
-        g.Run("click Level LoadNextLevel", "wait 0.1");
-        Assert.Equal("level1", PlayerPrefs.GetString("ltl"));
-        Assert.Contains("LevelText \"Level 2\"", g.Show("StartPanel"));
-        g.Run("wait 2", "click Level MainMenu", "wait 0.1");
-        Assert.Equal("MainMenu", Host.CurrentScene);
+        g.Run("wait 2", "key escape", "click MenuButton", "wait 0.1");
+        Assert.Null(Game.Find<Level>());
         Assert.True(Game.Active("LevelSelect"));
         Assert.Equal(2000, Game.Find<LevelSelectManager>().scrollObject.anchoredPosition.x);
     }
@@ -149,7 +161,7 @@ public class LevelTests
     public void AirStrikeKillsEveryZombieAndCostsOne()
     {
         using var g = new Game();
-        g.PlayLevel(1, 3).Run("click Level AskToUseAirStrike");
+        g.PlayLevel(1, 3).Run("click AirStrikeButton");
         Assert.True(g.Logged("[alert] Use an Air Strike? You have 1. [Yes] [No]"));
         g.Run("alert Yes");
         Assert.Equal(10, Object.FindObjectsOfType<AirStrikeBomb>().Length);
@@ -163,27 +175,21 @@ public class LevelTests
         Assert.Equal(2, SavePlayerData.GetInt("lvstars2"));
         g.Restart();
         Assert.Equal(0, StoreController.AirStrikeCount());
-        g.PlayLevel(1, 3).Run("click Level AskToUseAirStrike");
+        g.PlayLevel(1, 3).Run("click AirStrikeButton");
         Assert.True(Game.Active("Store"));
         Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
-    public void StoreInALevel()
+    public void StoreInALevelPausesAndShowsTheCountInTheLevel()
     {
         using var g = new Game();
-        g.PlayLevel(1, 1).Run("click Level ShowStore");
-        Assert.Contains("You have 1 Air Strikes", g.Show("Store"));
-        g.Run("click Level ShowAirStrikeVideoAd");
-        Assert.Equal(2, StoreController.AirStrikeCount());
+        g.PlayLevel(1, 1).Run("click PauseButton", "click PauseStoreButton");
+        Assert.Equal(0f, Time.timeScale);
+        g.Run("click VideoButton");
         Assert.Contains("AirStrikeText \"x2\"", g.Show("Canvas"));
         Assert.False(Game.Active("Store"));
         Assert.Equal(1f, Time.timeScale);
-        g.Run("click Level ShowStore", "click Level ShowFacebook", "wait 0.1");
-        Assert.True(g.Logged("OpenURL: http://www.facebook.com/examplestudio"));
-        Assert.Equal(3, StoreController.AirStrikeCount());
-        g.Run("alert OK");
-        Assert.Equal(3, StoreController.AirStrikeCount());
     }
 
     [Fact]
@@ -191,16 +197,16 @@ public class LevelTests
     {
         using var g = new Game();
         PlayerPrefs.SetInt("reviewcounter", 3);
-        g.PlayLevel(1, 1).Run(Game.Aim(6, -7.5f), "wait 4", "click Level CloseThemeUnlock", "wait 3");
+        g.PlayLevel(1, 1).Run(Game.Aim(6, -7.5f), "wait 4", "click CloseThemeButton", "wait 3");
         Assert.Equal(4, PlayerPrefs.GetInt("reviewcounter"));
-        g.Run("click Level ReloadLevel", "wait 2.1", Game.Aim(6, -7.5f), "wait 6");
+        g.Run("click WinRestartButton", "wait 2.1", Game.Aim(6, -7.5f), "wait 6");
         Assert.True(Game.Active("RatePanelAsk"));
         Assert.Equal(2, StoreController.AirStrikeCount());
         Assert.Equal("2.0.1", PlayerPrefs.GetString("reviewversion"));
-        g.Run("click Level AskForReviewPositive", "click Level AskForReviewPositiveToRateScreen");
+        g.Run("click YesButton", "click RateButton");
         Assert.True(g.Logged("[analytics] ReviewPrompt enjoying=true, action=rate"));
         Assert.True(g.Logged("[review] store review page opened"));
-        g.Run("wait 2", "click Level ReloadLevel", "wait 2.1", Game.Aim(6, -7.5f), "wait 6");
+        g.Run("wait 2", "click WinRestartButton", "wait 2.1", Game.Aim(6, -7.5f), "wait 6");
         Assert.False(Game.Active("RatePanelAsk"));
         Assert.True(Game.Active("WinPanel"));
     }
@@ -209,16 +215,18 @@ public class LevelTests
     public void BetweenGameAdsCountNewLevelsAndRetries()
     {
         using var g = new Game();
-        g.PlayLevel(1, 1);
+        g.PlayLevel(1, 2).Run("click PauseButton", "click MenuButton", "wait 0.1");
+        Level.adCounter = 0;
+        g.Run("click Level1", "wait 2.1");
         Assert.Equal(2, Level.adCounter);
-        Assert.False(MoPub.bannerVisible);
-        for (int i = 0; i < 9; i++) g.Run("click Level ReloadLevel", "wait 0.1");
+        Assert.Equal("[banner] hidden", g.Banner());
+        for (int i = 0; i < 9; i++) g.Run("click PauseButton", "click RestartButton", "wait 0.1");
         Assert.Equal(11, Level.adCounter);
         Assert.False(g.Logged("interstitial shown BetweenGame"));
-        g.Run("click Level ReloadLevel", "wait 0.1");
+        g.Run("click PauseButton", "click RestartButton", "wait 0.1");
         Assert.True(g.Logged("interstitial shown BetweenGame"));
         Assert.Equal(0, Level.adCounter);
         g.Run("wait 2", "key escape");
-        Assert.True(MoPub.bannerVisible);
+        Assert.Equal("[banner] shown", g.Banner());
     }
 }

@@ -13,7 +13,7 @@ public class MenuTests
         Assert.True(Game.Active("MainPanel"));
         Assert.False(Game.Active("ThemeSelect"));
         Assert.True(Game.Find<MainMenu>().audio.isPlaying);
-        Assert.True(MoPub.bannerVisible);
+        Assert.Equal("[banner] shown", g.Banner());
         Assert.True(g.Logged("[flurry] session started") && g.Logged("[analytics] started"));
         Assert.NotNull(Game.Find<ChartboostSDK.Chartboost>());
         Assert.True(SaveData.initialized);
@@ -46,11 +46,11 @@ public class MenuTests
         using var g = new Game();
         SavePlayerData.SetInt("t1stars2", 72);
         SavePlayerData.SetInt("t1total2", 5000);
-        g.Run("click MainMenu ShowThemeSelect", "toggle Chapter2Tab");
+        g.Run("click PlayButton", "toggle Chapter2Tab");
         string shown = g.Show("ThemeSelect");
         Assert.Contains("subtitle \"10% Complete\"", shown);
         Assert.Contains("Theme1\n    Unlocked\n      TotalScore \"5000\"\n      TotalStars \"72/180\"", shown);
-        g.Run("click Theme2 Theme2Button");
+        g.Run("click Theme2");
         Assert.Equal("theme_2", PlayerPrefs.GetString("theme"));
         Assert.Equal("2", PlayerPrefs.GetString("chapter"));
         Assert.Equal("666646", PlayerPrefs.GetString("gcleaderboard"));
@@ -59,8 +59,9 @@ public class MenuTests
         SavePlayerData.SetInt("t1stars2", 0);
         g.Run("key escape", "toggle Chapter2Tab");
         Assert.Contains("Theme2 [locked]\n    Locked\n      StarsToUnlock \"3\"", g.Show("ThemeSelect"));
-        g.Run("click Theme2 Theme2Button");
-        Assert.True(g.Logged("Theme2 is not interactable"));
+        g.Run("click Theme2");
+        Assert.True(g.Logged("nothing named Theme2 can be pressed"));
+        Assert.True(Game.Active("ThemeSelect"));
     }
 
     [Fact]
@@ -70,13 +71,15 @@ public class MenuTests
         SavePlayerData.SetInt("thm1unlock", 1);
         SavePlayerData.SetInt("lvstars0", 2);
         SavePlayerData.SetInt("t1total", 9000);
-        g.Run("click MainMenu ShowThemeSelect", "click Theme1 Theme1Button");
+        g.Run("click PlayButton", "click Theme1");
         string shown = g.Show("LevelSelect");
         Assert.Contains("Level1\n      levelNumber \"1\"\n      star1\n      star2\n    Level2", shown);
         Assert.Contains("Level3 [locked]", shown);
         Assert.Contains("chapterTitle \"Chapter 1\"\n  stageTitle \"Stage 1\"\n  totalScore \"9000\"\n  totalStars \"0/180\"", shown);
-        g.Run("click Level2 Pressed", "wait 0.1");
-        Assert.Equal("LevelScene", Host.CurrentScene);
+        g.Run("click Level3");
+        Assert.True(g.Logged("nothing named Level3 can be pressed"));
+        g.Run("click Level2", "wait 0.1");
+        Assert.NotNull(Game.Find<Level>());
         Assert.Equal("level1", PlayerPrefs.GetString("ltl"));
         Assert.Equal(1, PlayerPrefs.GetInt("ltli"));
     }
@@ -85,28 +88,26 @@ public class MenuTests
     public void StoreOffersRewardsOnceAndRefusesPurchases()
     {
         using var g = new Game();
-        g.Run("click MainMenu ShowStore");
-        Assert.Contains("You have 1 Air Strikes", g.Show("Store"));
-        Assert.True(Game.Active("VideoButton"));
-        g.Run("click MainMenu ShowAirStrikeVideoAd", "wait 0.1");
+        g.Run("click StoreButton", "click VideoButton", "wait 0.1");
         Assert.Equal(2, StoreController.AirStrikeCount());
         Assert.True(g.Logged("[alert] Congratulations!: You earned an Air Strike. [OK]"));
-        g.Run("alert OK", "click MainMenu ShowStore");
-        Assert.False(Game.Active("VideoButton"));
+        g.Run("alert OK", "click StoreButton", "click VideoButton");
+        Assert.True(g.Logged("nothing named VideoButton can be pressed"));
+        Assert.Equal(2, StoreController.AirStrikeCount());
         string social = Game.Active("FacebookButton") ? "Facebook" : "Twitter";
-        Assert.True(Game.Active(social + "Button"));
-        g.Run("click MainMenu Show" + social, "click MainMenu Show" + social);
-        Assert.Equal(3, StoreController.AirStrikeCount());
-        g.Run("click MainMenu ShowStore");
         string other = social == "Facebook" ? "Twitter" : "Facebook";
-        Assert.True(Game.Active(other + "Button"));
-        g.Run("click MainMenu Show" + other, "click MainMenu ShowStore");
-        Assert.True(Game.Active("VideoNotAvailable"));
+        g.Run("click " + social + "Button", "alert OK", "click StoreButton", "click " + social + "Button");
+        Assert.True(g.Logged("nothing named " + social + "Button can be pressed"));
+        Assert.Equal(3, StoreController.AirStrikeCount());
+        g.Run("click " + other + "Button", "alert OK", "click StoreButton", "click VideoNotAvailable");
+        Assert.True(g.Logged("[analytics] FacebookOffer") && g.Logged("[analytics] TwitterOffer"));
+        Assert.True(g.Logged("nothing named VideoNotAvailable can be pressed"));
         Assert.Matches("Available in 5[89]:[0-5][0-9]", g.Show("VideoNotAvailable"));
-        g.Run("toggle Pack50", "click Store BuyButton");
-        Assert.True(g.Logged("[billing] stupidzombies.50airstrikes3: not paid"));
-        Assert.Equal(4, StoreController.AirStrikeCount());
+        g.Run("toggle Pack50", "click BuyButton");
+        Assert.True(g.Logged("[billing] " + Prefs.IAP_50AIRSTRIKES + ": not paid"));
         Assert.Contains("AirStrikeCount \"4\"", g.Show("Store"));
+        g.Run("click CloseStoreButton");
+        Assert.False(Game.Active("Store"));
     }
 
     [Fact]
@@ -114,7 +115,7 @@ public class MenuTests
     {
         using var g = new Game();
         Billing.paysForTest = true;
-        g.Run("click MainMenu ShowStore", "toggle Pack10", "click Store BuyButton");
+        g.Run("click StoreButton", "toggle Pack10", "click BuyButton");
         Assert.Equal(11, StoreController.AirStrikeCount());
         Assert.Contains("You have 11 Air Strikes", g.Show("Store"));
     }
@@ -124,9 +125,9 @@ public class MenuTests
     {
         using var g = new Game();
         SaveData.energy.Use();
-        g.Run("click MainMenu ShowMorePlays");
+        g.Run("click moreButton");
         Assert.Contains("amountText \"Earn 8 Plays\"", g.Show("MorePlays"));
-        g.Run("click MainMenu ShowEnergyVideoAd");
+        g.Run("click PlaysVideoButton");
         Assert.Equal(8, SaveData.energy.energy);
         Assert.False(Game.Active("MorePlays"));
     }
@@ -142,16 +143,20 @@ public class MenuTests
         g.Restart();
         Assert.Contains("SoundToggle [on]", g.Show("Canvas"));
         Assert.False(Game.Find<MainMenu>().audio.isPlaying);
-        g.Run("toggle SoundToggle");
-        Assert.True(Game.Find<MainMenu>().audio.isPlaying);
+        g.PlayLevel(1, 2).Run(Game.Aim(1, -9), "wait 0.6");
+        Assert.False(Host.Find("Crate").audio.isPlaying);
+        g.Run("click PauseButton", "toggle SoundToggle", "click ResumeButton", Game.Aim(1, -9), "wait 1.2");
         Assert.True(SoundManager.SoundFX());
+        Assert.True(Host.Find("Crate").audio.isPlaying);
     }
 
     [Fact]
     public void EscapeGoesAPanelBack()
     {
         using var g = new Game();
-        g.Run("click MainMenu ShowThemeSelect", "click Theme1 Theme1Button", "key escape");
+        g.Run("click PlayButton", "click Theme1", "click LevelBackButton");
+        Assert.True(Game.Active("ThemeSelect"));
+        g.Run("click Theme1", "key escape");
         Assert.True(Game.Active("ThemeSelect"));
         g.Run("key escape");
         Assert.True(Game.Active("MainPanel"));
@@ -164,13 +169,13 @@ public class MenuTests
         using var g = new Game();
         foreach (var gone in new[] { "PaidVersionBadge", "MacOnly", "IPadOnly", "NotOnAndroid", "GameCenterButton", "TapjoyButton", "GRGameCenter" })
         {
-            Assert.Null(Host.Find(gone, true));
+            Assert.False(Game.Exists(gone), gone);
         }
         foreach (var kept in new[] { "FreeVersionBadge", "MobileOnly", "AllDevices", "Logo", "FacebookLike", "MenuButtonsAndroid(Clone)", "MenuBackground(Clone)" })
         {
             Assert.True(Game.Active(kept), kept);
         }
-        Assert.False(Host.Find("DebugInfo", true).activeSelf);
+        Assert.True(Game.Exists("DebugInfo") && !Game.Active("DebugInfo"));
         Assert.Equal(new Vector3(0, -0.5f, 0), Host.Find("Version").transform.position);
         Assert.Equal(new Vector3(0.5f, 0, 0), Host.Find("PlatformNote").transform.position);
         Assert.Equal(new Vector3(0, 0, 1.1f), Host.Find("MenuBackground(Clone)").transform.position);
@@ -184,7 +189,7 @@ public class MenuTests
         Host.Frame();
         Assert.Null(Host.Find("FacebookLike"));
         Assert.Single(Object.FindObjectsOfType<OnlyOneInstance>());
-        g.Run("click MainMenu SetTheme1");
+        g.Run("click PlayButton", "click Theme1");
         Assert.False(Game.Active("Chapter1Note"));
     }
 
@@ -192,14 +197,21 @@ public class MenuTests
     public void LinksQuitAndTheLeaderboardButton()
     {
         using var g = new Game();
-        g.Run("click MainMenu ShowMoreGames", "click MainMenu GetSZ2", "click MainMenu GameCenter");
-        Assert.True(g.Logged("OpenURL: http://market.android.com/developer?pub=TelriNex"));
-        Assert.True(g.Logged("[analytics] ButtonPressSZ2 version=2.0.1"));
-        Assert.True(g.Logged("OpenURL: https://play.google.com/store/apps/details?id=com.telrinex.sz2google"));
-        Assert.False(GRGameCenter.IsGameCenterAvailable());
-        g.Run("click QuitButton QuitApp");
+        g.Run("click MoreGamesButton", "click SequelButton");
+        Assert.True(g.Logged("OpenURL: http://market.android.com/developer?pub="));
+        Assert.Contains(g.Log, l => l.StartsWith("[analytics] ButtonPress") && l.EndsWith(" version=2.0.1"));
+        Assert.True(g.Logged("OpenURL: https://play.google.com/store/apps/details?id="));
+        int lines = g.Log.Count;
+        g.Run("click LeaderboardButton");
+        Assert.Equal(lines, g.Log.Count);
+        Assert.True(Game.Active("MainPanel"));
+        Assert.False(Game.Active("ThemeSelect") || Game.Active("LevelSelect") || Game.Active("Store") || Game.Active("MorePlays"));
+        g.Run("click QuitButton");
         Assert.False(Host.QuitRequested);
         g.Run("wait 0.3");
+        Assert.True(Host.QuitRequested);
+        g.Restart();
+        g.Run("click ExitButton");
         Assert.True(Host.QuitRequested);
     }
 }

@@ -43,11 +43,11 @@ public class ObjectTests
         g.PlayLevel(1, 1, 3).Run(Game.Aim(3, -8.5f), "wait 1.5");
         Assert.Null(Host.Find("CrateBreakable"));
         Assert.NotNull(Host.Find("CrateBreak(Clone)"));
-        Assert.NotNull(Game.Find<ProjectileCannonBall>());
+        Assert.True(Game.Find<ProjectileCannonBall>().rigidbody.velocity.x > 0);
     }
 
     [Fact]
-    public void MirrorsBreakButNotForLasers()
+    public void MirrorsBreakButNotForLasersAndSplitShotsSplit()
     {
         using var g = new Game();
         g.PlayLevel(3, 1).Run(Game.Aim(4, -7), "wait 0.8");
@@ -58,6 +58,8 @@ public class ObjectTests
         g.PlayLevel(2, 1).Run(Game.Aim(3, 6), "wait 1");
         Assert.Null(Host.Find("Mirror"));
         Assert.NotNull(Host.Find("MirrorBreak(Clone)"));
+        Assert.Null(Game.Find<ProjectileSplit>());
+        Assert.Equal(2, Object.FindObjectsOfType<Projectile>().Length);
     }
 
     [Fact]
@@ -82,15 +84,15 @@ public class ObjectTests
     public void SwitchMovesItsPlatformThereAndBack()
     {
         using var g = new Game();
-        g.PlayLevel(4, 1).Run(Game.Aim(0, 8), "wait 1");
+        g.PlayLevel(4, 1).Run(Game.Aim(0, 9), "wait 1");
         var platform = Host.Find("TriggerMovingPlatform").transform;
         Assert.True(Game.Active("triggerOn"));
         Assert.True(platform.position.y > -6.5f);
-        g.Run("wait 2", "click Level PauseMenu");
+        g.Run("wait 2", "click PauseButton");
         Assert.Equal(new Vector3(7, 5, 0), platform.position);
-        g.Run("click Level ResumeGameFromPause", "wait 8", Game.Aim(0, 8), "wait 8");
-        Assert.Equal(new Vector3(7, Game.Active("triggerOn") ? 5 : -7, 0), platform.position);
-        Assert.NotEqual(Game.Active("triggerOn"), Game.Active("triggerOff"));
+        g.Run("click ResumeButton", "wait 8", Game.Aim(0, 9), "wait 8");
+        Assert.True(Game.Active("triggerOff") && !Game.Active("triggerOn"));
+        Assert.Equal(new Vector3(7, -7, 0), platform.position);
     }
 
     [Fact]
@@ -121,35 +123,18 @@ public class ObjectTests
         Assert.NotNull(Host.Find("Barrel"));
         Assert.Null(Host.Find("Zombie").GetComponent<Zombie>());
         Assert.DoesNotContain(Host.Find("Zombie").GetComponentsInChildren<HingeJoint>(), j => j.name == "Legs");
+        g.Restart();
+        g.PlayLevel(1, 3).Run(Game.Aim(12, 5), "wait 3");
+        Assert.Null(Host.Find("ZombieWalk").GetComponent<ZombieWalk>());
+        Assert.Equal(1000, ScoreManager.GetScore());
     }
 
     [Fact]
-    public void BuckshotBecomesThreeAndSplitShotTwo()
+    public void BuckshotBecomesThree()
     {
         using var g = new Game();
         g.PlayLevel(1, 3).Run(Game.Aim(-12, 5), "wait 3", Game.Aim(12, -6.5f), "wait 0.1");
         Assert.NotNull(Game.Find<ProjectileBuck>());
         Assert.Equal(2, Object.FindObjectsOfType<Projectile>().Count(p => p.name == "Projectile(Clone)"));
-
-        g.Restart();
-        g.PlayLevel(2, 1).Run(Game.Aim(3, 6), "wait 1");
-        Assert.Null(Game.Find<ProjectileSplit>());
-        Assert.Equal(2, Object.FindObjectsOfType<Projectile>().Length);
-    }
-
-    [Fact]
-    public void BatsAndWalkersDieTheSameWay()
-    {
-        using var g = new Game();
-        g.PlayLevel(2, 1);
-        var bat = Host.Find("ZombieBat").GetComponent<ZombieBat>();
-        Assert.True(bat.KillZombie(false, 25, Vector3.forward, bat.transform.position, false, true));
-        Assert.Equal(1000, ScoreManager.GetScore());
-        g.Restart();
-        g.PlayLevel(1, 3);
-        var walker = Host.Find("ZombieWalk").GetComponent<ZombieWalk>();
-        Assert.True(walker.KillZombie(false, walker.collider, 25, Vector3.forward, walker.transform.position, true, true));
-        Assert.Equal(2000, ScoreManager.GetScore());
-        Assert.Equal(1, ZombieManager.GetZombieCount());
     }
 }

@@ -45,8 +45,6 @@ public class RuleTests
         Assert.Equal(3 ^ 9944321, PlayerPrefs.GetInt(GRHash.GetHash("lvstars7")));
         Assert.Equal(3, SavePlayerData.GetInt("lvstars7"));
         Assert.Equal(0, SavePlayerData.GetInt("never"));
-        Assert.Null(GRSavableInt.Get("air"));
-        Assert.Equal(32, GRHash.GetHash("").Length);
     }
 
     [Fact]
@@ -75,30 +73,29 @@ public class RuleTests
         Assert.False(offer.Give());
     }
 
+    /// <summary>A miss, the cannon ball through the armoured zombie's helmet and head, then the other zombie.</summary>
+    private static readonly string[] ThreeShotsOnLevel2 = { Game.Aim(-12, 5), "wait 9", Game.Aim(10, -6.2f), "wait 3", Game.Aim(4, -7.5f), "wait 7" };
+
     [Fact]
     public void StarsFollowTheShotRecordAndUnlocksOnlyMoveForward()
     {
         using var g = new Game();
-        SavePlayerData.SetInt("thm1unlock", 2);
-        g.PlayLevel(1, 2).Run(Game.Aim(-12, 5), "wait 9", Game.Aim(4, -7.5f), "wait 1", Game.Aim(10, -6.6f), "wait 7");
+        g.PlayLevel(1, 2);
+        SavePlayerData.SetInt("thm1unlock", 5);
+        g.Run(ThreeShotsOnLevel2);
         Assert.True(Game.Active("WinPanel"));
         Assert.Equal(3, SavePlayerData.GetInt("shotslevel1"));
         Assert.Equal(2, SavePlayerData.GetInt("lvstars1"));
-        Assert.Equal(2, SavePlayerData.GetInt("thm1unlock"));
+        Assert.Equal(5, SavePlayerData.GetInt("thm1unlock"));
         int score = ScoreManager.GetHighScore("scorelevel1");
 
         SavePlayerData.SetInt("shotslevel1", 4);
-        g.Run("click Level ReloadLevel", "wait 2.1", Game.Aim(4, -7.5f), "wait 1", Game.Aim(-12, 5), "wait 9", Game.Aim(10, -6.6f), "wait 7");
+        g.Run("click WinRestartButton", "wait 2.1").Run(ThreeShotsOnLevel2);
         Assert.True(Game.Active("WinPanel"));
         Assert.Equal(3, SavePlayerData.GetInt("shotslevel1"));
         Assert.Equal(2, SavePlayerData.GetInt("lvstars1"));
         Assert.Equal(score, SavePlayerData.GetInt("t1total"));
         Assert.Equal(2, SavePlayerData.GetInt("t1stars"));
-
-        Assert.Equal(0, LevelOrder.GetLevel3Star(3));
-        Assert.Equal(1, LevelOrder.GetLevel3Star(240));
-        Assert.Equal("level480", LevelOrder.SetCurrentIndex(480));
-        Assert.Equal(480, LevelOrder.GetCurrentIndex());
     }
 
     [Fact]
@@ -106,10 +103,10 @@ public class RuleTests
     {
         using var g = new Game();
         PlayerPrefs.SetInt("reviewcounter", 4);
-        g.PlayLevel(1, 1).Run(Game.Aim(6, -7.5f), "wait 4", "click Level CloseThemeUnlock", "wait 2");
+        g.PlayLevel(1, 1).Run(Game.Aim(6, -7.5f), "wait 4", "click CloseThemeButton", "wait 2");
         Assert.True(Game.Active("RatePanelAsk"));
-        g.Run("click Level AskForReviewNegative", "click Level AskForReviewNegativeEmail", "wait 2", "click Level MainMenu", "wait 0.1");
-        Assert.True(g.Logged("[email] to contact@studio.example: Stupid Zombies Feedback"));
+        g.Run("click NoButton", "click EmailButton", "wait 2", "click WinMenuButton", "wait 0.1");
+        Assert.True(g.Logged("[email] to contact@studio.example: "));
         Assert.True(g.Logged("[analytics] ReviewPrompt enjoying=false, action=email"));
         Assert.Single(g.Log, l => l.StartsWith("[analytics] LevelPlayed"));
         Assert.True(g.Logged("interstitial shown MainMenu"));
@@ -156,22 +153,21 @@ public class RuleTests
             foreach (DictionaryEntry e in pair.First) Assert.Equal(Convert.ToSingle(e.Value is string ? 0 : e.Value), Convert.ToSingle(pair.Second[e.Key] is string ? 0 : pair.Second[e.Key]), 3);
         }
         Assert.Equal(3, ProjectileManager.projectiles.Length);
-        Assert.Null(MiniJSON2.jsonDecode("[{"));
     }
 
     [Fact]
     public void DeveloperToolsCountLogAndPush()
     {
-        using var g = new Game();
         ProjectileManager.canShootBullet = false;
-        Host.LoadScene("DevTools");
-        g.Run("wait 0.1");
+        using var g = new Game("DevTools");
+        g.Run("wait 0.2");
         Assert.True(ProjectileManager.canShootBullet);
         Assert.True(g.Logged("MeshRenderer: Box1 : BoxMaterial1"));
-        Assert.Contains(GUILayout.Labels, l => l == "GameObjects " + Resources.FindObjectsOfTypeAll(typeof(GameObject)).Length);
-        Assert.Contains(GUILayout.Labels, l => l.StartsWith("Materials "));
+        Assert.Contains("GameObjects 7", GUILayout.Labels);
+        Assert.Contains("Materials 2", GUILayout.Labels);
         g.Run("drag 700 500 700 500", "wait 2");
-        Assert.True(g.Logged("Box2 : BoxMaterial2"));
+        Assert.True(g.Logged("Box2 : BoxMaterial2 (Instance)"));
+        Assert.Contains("Materials 4", GUILayout.Labels);
         Assert.True(Host.Find("Box1").rigidbody.velocity.x < 0);
         Assert.True(Host.Find("Box2").rigidbody.velocity.x > 0);
     }

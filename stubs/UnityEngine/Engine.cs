@@ -134,12 +134,8 @@ namespace UnityEngine
                 return type.IsInstanceOfType(prefab) ? prefab : prefab.GetComponent(type);
             }
             if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
-            foreach (var ext in new[] { ".json", ".txt" })
-            {
-                string file = Path.Combine(Host.ResourcesPath, path + ext);
-                if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-            }
-            return null;
+            string file = Path.Combine(Host.ResourcesPath, path + ".json");
+            return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
         }
 
         public static Object[] FindObjectsOfTypeAll(Type type) { return Host.TypedArray(type, Host.FindAllOfTypeAll(type)); }
@@ -179,11 +175,11 @@ namespace UnityEngine
         public void Stop() { playing = false; }
     }
 
+    /// <summary>Nothing is drawn.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Sprite : Object
@@ -201,10 +197,21 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
+    /// <summary>One material; the first read of materials gives the renderer its own copy.</summary>
     public class MeshRenderer : Component
     {
-        public Material[] materials = new Material[0];
-        public Material sharedMaterial { get { return materials.FirstOrDefault(); } }
+        public Material sharedMaterial;
+        private bool copied;
+
+        public Material[] materials
+        {
+            get
+            {
+                if (!copied) sharedMaterial = new Material { name = sharedMaterial.name + " (Instance)", color = sharedMaterial.color };
+                copied = true;
+                return new[] { sharedMaterial };
+            }
+        }
     }
 
     public class Texture : Object
@@ -229,7 +236,7 @@ namespace UnityEngine
     /// <summary>Editor drawing: nothing is drawn.</summary>
     public static class Gizmos
     {
-        public static Color color { get; set; }
+        public static Color color { set { } }
         public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }

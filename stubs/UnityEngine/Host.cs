@@ -31,21 +31,20 @@ namespace UnityEngine
         public static Action<string> Log = Console.WriteLine;
         /// <summary>Exceptions thrown by scripts; the engine logs them and goes on.</summary>
         public static readonly List<string> Errors = new List<string>();
-        public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+        internal static readonly string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static bool QuitRequested { get; internal set; }
-        public static string CurrentScene { get; private set; }
 
         /// <summary>Starts a fresh run: no objects, no prefabs or scenes, prefs read from dataPath.</summary>
-        public static void Reset(string dataPath, int screenWidth = 1500, int screenHeight = 1000, int seed = 1)
+        public static void Reset(string dataPath, int screenWidth = 1500, int screenHeight = 1000)
         {
             foreach (var go in objects.ToList()) if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); assets.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
             prefabs.Clear(); scenes.Clear(); Errors.Clear();
-            pendingScene = null; QuitRequested = false; CurrentScene = null;
+            pendingScene = null; QuitRequested = false;
             realTime = 0; frameCount = 0;
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
             Screen.width = screenWidth; Screen.height = screenHeight;
-            Random.rng = new System.Random(seed);
+            Random.rng = new System.Random(1);
             Application.persistentDataPath = dataPath;
             Directory.CreateDirectory(dataPath);
             PlayerPrefs.values = null;
@@ -54,7 +53,6 @@ namespace UnityEngine
             Physics.ignored.Clear();
             Heyzap.HZInterstitialAd.Clear(); Heyzap.HZIncentivizedAd.Clear();
             EtceteraAndroid.buttons = null;
-            MoPub.bannerVisible = false;
             Billing.paysForTest = false;
         }
 
@@ -86,7 +84,6 @@ namespace UnityEngine
             }
             Sweep();
             Physics.contacts.Clear();
-            CurrentScene = entry.Key;
             loading = true;
             try { entry.Value(); }
             finally { loading = false; }
@@ -134,10 +131,10 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        /// <summary>Live objects by name, active ones only unless asked.</summary>
-        public static GameObject Find(string objectName, bool includeInactive = false)
+        /// <summary>The first live object of that name that is active in the hierarchy.</summary>
+        public static GameObject Find(string objectName)
         {
-            return objects.FirstOrDefault(g => !g.destroyed && g.name == objectName && (includeInactive || g.activeInHierarchy));
+            return objects.FirstOrDefault(g => !g.destroyed && g.name == objectName && g.activeInHierarchy);
         }
 
         public static IEnumerable<GameObject> Roots { get { return objects.Where(g => !g.destroyed && g.transform.parent == null).ToList(); } }

@@ -71,8 +71,6 @@ namespace UnityEngine
         internal bool active_ = true, keep, prefab, dying;
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -142,7 +140,6 @@ namespace UnityEngine
         public Collider collider { get { return gameObject.collider; } }
         public AudioSource audio { get { return gameObject.audio; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
     }
 

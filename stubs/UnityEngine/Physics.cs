@@ -79,7 +79,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        private static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         internal static HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 
@@ -134,8 +134,8 @@ namespace UnityEngine
                     Bounds a = own.bounds, b = other.bounds;
                     if (!a.Intersects(b, Skin)) continue;
                     var pair = (own, other);
+                    bool entered = !Touching(contacts, pair) && !Touching(touching, pair);
                     touching.Add(pair);
-                    bool entered = !contacts.Contains(pair) && !contacts.Contains((other, own));
                     if (own.isTrigger || other.isTrigger)
                     {
                         if (!entered) continue;
@@ -151,21 +151,33 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A contact is kept under either order of its two colliders.</summary>
+        private static bool Touching(HashSet<(Collider, Collider)> set, (Collider, Collider) pair)
+        {
+            return set.Contains(pair) || set.Contains((pair.Item2, pair.Item1));
+        }
+
         /// <summary>Pushes the body out along the shallower axis and reflects its velocity there;
-        /// bodies without gravity bounce fully, others lose some speed. A body that is hit wakes.</summary>
+        /// bodies without gravity bounce fully, others lose some speed. Where the other body is
+        /// free too, the push and the change of velocity are shared by their masses, so a heavy
+        /// body goes on through a light one; a body that is hit wakes.</summary>
         private static void Bounce(Rigidbody body, Bounds a, Bounds b, Rigidbody other)
         {
             float px = a.extents.x + b.extents.x - Math.Abs(a.center.x - b.center.x);
             float py = a.extents.y + b.extents.y - Math.Abs(a.center.y - b.center.y);
             Vector3 n = px < py ? new Vector3(a.center.x < b.center.x ? -1 : 1, 0, 0) : new Vector3(0, a.center.y < b.center.y ? -1 : 1, 0);
-            body.transform.position += n * Math.Min(px, py);
-            float vn = Vector3.Dot(body.velocity, n);
+            bool free = other != null && !other.isKinematic;
+            float share = free ? other.mass / (body.mass + other.mass) : 1;
+            body.transform.position += n * Math.Min(px, py) * share;
+            if (free) other.transform.position -= n * Math.Min(px, py) * (1 - share);
+            float vn = Vector3.Dot(body.velocity - (free ? other.velocity : Vector3.zero), n);
             if (vn >= 0) return;
             float e = body.useGravity ? 0.6f : 1f;
             if (other != null) other.sleeping = false;
             float after = -vn * e;
             if (body.useGravity && after < 0.5f) after = 0;
-            body.velocity += n * (after - vn);
+            body.velocity += n * (after - vn) * share;
+            if (free) other.velocity -= n * (after - vn) * (1 - share);
         }
 
         /// <summary>The nearest collider (triggers too) on a layer in the mask along the ray.</summary>
@@ -196,7 +208,7 @@ namespace UnityEngine
                 if (miss || near > best) continue;
                 best = near;
                 found = true;
-                hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * near };
+                hit = new RaycastHit { collider = c };
             }
             return found;
         }

@@ -37,6 +37,8 @@ namespace UnityEngine.UI
     public class Button : Behaviour
     {
         public bool interactable = true;
+        /// <summary>What the scene wired to the button; the host runs it when the player presses it.</summary>
+        public UnityEvent onClick = new UnityEvent();
     }
 
     public class Toggle : Behaviour
