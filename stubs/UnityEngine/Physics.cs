@@ -168,16 +168,18 @@ namespace UnityEngine
             Vector3 n = px < py ? new Vector3(a.center.x < b.center.x ? -1 : 1, 0, 0) : new Vector3(0, a.center.y < b.center.y ? -1 : 1, 0);
             bool free = other != null && !other.isKinematic;
             float share = free ? other.mass / (body.mass + other.mass) : 1;
-            body.transform.position += n * Math.Min(px, py) * share;
-            if (free) other.transform.position -= n * Math.Min(px, py) * (1 - share);
+            Vector3 push = n * Math.Min(px, py);
+            body.transform.position += push * share;
+            if (free) other.transform.position -= push * (1 - share);
             float vn = Vector3.Dot(body.velocity - (free ? other.velocity : Vector3.zero), n);
             if (vn >= 0) return;
             float e = body.useGravity ? 0.6f : 1f;
             if (other != null) other.sleeping = false;
             float after = -vn * e;
             if (body.useGravity && after < 0.5f) after = 0;
-            body.velocity += n * (after - vn) * share;
-            if (free) other.velocity -= n * (after - vn) * (1 - share);
+            Vector3 change = n * (after - vn);
+            body.velocity += change * share;
+            if (free) other.velocity -= change * (1 - share);
         }
 
         /// <summary>The nearest collider (triggers too) on a layer in the mask along the ray.</summary>
