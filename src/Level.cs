@@ -672,8 +672,8 @@ public class Level : MonoBehaviour
 	public void CloseStorePanel()
 	{
 		AdServiceController.ShowBannerAd();
-		// Closing the store over the lose screen must keep time stopped.
-		if (!losePanel.gameObject.activeSelf)
+		// Closing the store over the lose or pause screen must keep time stopped.
+		if (!losePanel.gameObject.activeSelf && !pausePanel.activeSelf)
 		{
 			DoPause(false);
 		}
@@ -772,12 +772,14 @@ public class Level : MonoBehaviour
 		SoundManager.PlaySoundFX(buttonPressSound);
 		CloseStorePanel();
 		StoreController.TwitterOffer();
+		UpdateAirStrikeText(StoreController.AirStrikeCount());
 	}
 	public void ShowFacebook()
 	{
 		SoundManager.PlaySoundFX(buttonPressSound);
 		CloseStorePanel();
 		StoreController.FacebookOffer();
+		UpdateAirStrikeText(StoreController.AirStrikeCount());
 	}
 	public void ShowAirStrikeVideoAd()
 	{
@@ -788,9 +790,9 @@ public class Level : MonoBehaviour
 				SaveData.airStrikeOffer.Use();
 				StoreController.AddAirStrike();
 				UpdateAirStrikeText(StoreController.AirStrikeCount());
+				StoreController.ShowEarnedMessage();
 			}
 			CloseStorePanel();
-			StoreController.ShowEarnedMessage();
 		});
 	}
 	private void SubmitLevelData(int level, string result, int score, int stars, bool airstrike, float gameTime)

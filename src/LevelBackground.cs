@@ -44,14 +44,12 @@ public class LevelBackground : MonoBehaviour
 		{
 			array[i] = flashEffects[i].color;
 		}
-		// ms is in seconds and is also the Lerp factor, so each half only gets to about 20% white
-		// over roughly 0.2 s.
 		float maxMs = 0.2f;
 		for (float ms = 0f; ms <= maxMs; ms += Time.deltaTime)
 		{
 			for (int i = 0; i < flashEffects.Length; i++)
 			{
-				flashEffects[i].color = Color.Lerp(array[i], Color.white, ms);
+				flashEffects[i].color = Color.Lerp(array[i], Color.white, ms / maxMs);
 			}
 			yield return 0;
 		}
@@ -59,12 +57,10 @@ public class LevelBackground : MonoBehaviour
 		{
 			for (int i = 0; i < flashEffects.Length; i++)
 			{
-				flashEffects[i].color = Color.Lerp(Color.white, array[i], ms);
+				flashEffects[i].color = Color.Lerp(Color.white, array[i], ms / maxMs);
 			}
 			yield return 0;
 		}
-		// The start colours are restored at the end, since the fade back stops at roughly 20% and
-		// would leave a tint.
 		for (int i = 0; i < flashEffects.Length; i++)
 		{
 			flashEffects[i].color = startColor[i];

@@ -471,15 +471,15 @@ public class MainMenu : MonoBehaviour {
 	/// Shows the air strike video ad. Properly sets all the flags.
 	/// </summary>
 	public void ShowAirStrikeVideoAd(){
-		// The store is closed and the earned message shown even when the video did not finish; the
-		// strike is granted only on success.
+		// The store is closed even when the video did not finish; the strike is granted and the
+		// earned message shown only on success.
 		AdServiceController.ShowIncentiveVideo( delegate(bool success){ 
 			if(success){
 				SaveData.airStrikeOffer.Use();
 				StoreController.AddAirStrike();
+				StoreController.ShowEarnedMessage();
 			}
 			BackButtonFromStore();
-			StoreController.ShowEarnedMessage();
 		});
 	}
 }

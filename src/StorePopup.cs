@@ -27,7 +27,7 @@ public class StorePopup : MonoBehaviour
     /// </summary>
     public void BuyButton()
     {
-        SoundManager.PlaySoundFX(MainMenu.instance.buttonPressSound);
+        SoundManager.PlaySoundFX(buttonPressSound);
 
         for (int i = 0; i < items.Length; i++)
         {

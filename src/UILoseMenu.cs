@@ -6,8 +6,7 @@ public class UILoseMenu : MonoBehaviour
     public GameObject storeButton;
 
     /// <summary>
-    /// The offer button is made active in both branches. Only the store button depends on video
-    /// availability.
+    /// The offer button shows while the video offer is ready; otherwise the store button does.
     /// </summary>
     void OnEnable()
     {
@@ -18,7 +17,7 @@ public class UILoseMenu : MonoBehaviour
         }
         else
         {
-            airStrikeOfferButton.SetActive(true);
+            airStrikeOfferButton.SetActive(false);
             storeButton.SetActive(true);
         }
     }

@@ -20,7 +20,7 @@ public class UIStoreOfferNotAvailable : MonoBehaviour
         // Seconds holds only the seconds part of the span, so minutes come from Minutes.
         TimeSpan ts = SaveData.airStrikeOffer.nextRecharge - DateTime.UtcNow;
         int secs = ts.Seconds;
-        if (secs >= 0)
+        if (ts.TotalSeconds >= 0)
         {
             // For example, 2 minutes 5 seconds left shows "Available in 2:05".
             availableInText.text = "Available in " + ts.Minutes + ":" + ((secs < 10) ? "0" + secs : secs.ToString());

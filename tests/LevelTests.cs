@@ -132,6 +132,11 @@ public class LevelTests
         Assert.Equal(2, StoreController.AirStrikeCount());
         Assert.False(Game.Active("airStrikeOfferButton"));
         Assert.True(Game.Active("LosePanel"));
+        g.Run("click RetryButton", "wait 2.1", Game.Aim(-12, 5), Game.Aim(-12, 5), Game.Aim(-12, 5));
+        while (ProjectileManager.LiveProjectiles()) Host.Frame();
+        g.Run("wait 5.1");
+        Assert.True(Game.Active("storeButton"));
+        Assert.False(Game.Active("airStrikeOfferButton"));
     }
 
     [Fact]
@@ -189,7 +194,32 @@ public class LevelTests
         g.Run("click VideoButton");
         Assert.Contains("AirStrikeText \"x2\"", g.Show("Canvas"));
         Assert.False(Game.Active("Store"));
+        Assert.True(Game.Active("PausePanel"));
+        Assert.Equal(0f, Time.timeScale);
+        g.Run("alert OK", "click PauseStoreButton");
+        g.Run("click " + (Game.Active("FacebookButton") ? "FacebookButton" : "TwitterButton"));
+        Assert.Contains("AirStrikeText \"x3\"", g.Show("Canvas"));
+        Assert.Equal(0f, Time.timeScale);
+        g.Run("click ResumeButton");
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void AVideoThatIsNotReadyEarnsNothing()
+    {
+        using var g = new Game();
+        g.Run("click StoreButton");
+        Heyzap.HZIncentivizedAd.Clear();
+        g.Run("click VideoButton", "wait 0.1");
+        Assert.False(Game.Active("Store"));
+        Assert.False(g.Logged("You earned"));
+        Assert.Equal(1, StoreController.AirStrikeCount());
+        g.Restart();
+        g.PlayLevel(1, 1).Run("click PauseButton", "click PauseStoreButton");
+        Heyzap.HZIncentivizedAd.Clear();
+        g.Run("click VideoButton", "wait 0.1");
+        Assert.Contains("AirStrikeText \"x1\"", g.Show("Canvas"));
+        Assert.False(g.Logged("You earned"));
     }
 
     [Fact]

@@ -105,6 +105,7 @@ public class MenuTests
         Assert.Matches("Available in 5[89]:[0-5][0-9]", g.Show("VideoNotAvailable"));
         g.Run("toggle Pack50", "click BuyButton");
         Assert.True(g.Logged("[billing] " + Prefs.IAP_50AIRSTRIKES + ": not paid"));
+        Assert.True(Game.Find<StorePopup>().buttonPressSound.audio.isPlaying);
         Assert.Contains("AirStrikeCount \"4\"", g.Show("Store"));
         g.Run("click CloseStoreButton");
         Assert.False(Game.Active("Store"));
