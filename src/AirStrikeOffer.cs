@@ -16,6 +16,7 @@ public class AirStrikeOffer
 		_name = n;	
 		maxOffer	= max;
 		rechargeRate = recharge;
+		displayName = dN;
 		
 		// A fresh save starts full, with the recharge time set to now.
 		offer = _file.GetInt(_name + offerKey, maxOffer);

@@ -18,6 +18,7 @@ public class EnergySystem
 		_name = n;	
 		maxEnergy	= max;
 		rechargeRate = recharge;
+		displayName = dN;
 		
 		// A fresh save starts at max energy with the recharge time set to now.
 		energy = _file.GetInt(_name + energyKey, maxEnergy);

@@ -53,7 +53,8 @@ public class MainMenu : MonoBehaviour {
 	
 	/// <summary>
 	/// Reads "fromGame" to pick the starting panel: 1 is level select after a level, 2 is theme
-	/// select from the back button, 3 is the store, anything else is the main menu.
+	/// select from the back button, 3 is the store over the main panel, anything else is the main
+	/// menu.
 	/// </summary>
 	void Awake() {
 		if(!instance){
@@ -108,6 +109,8 @@ public class MainMenu : MonoBehaviour {
 			DisplayThemeSelect();
 			PlayerPrefs.SetInt("fromGame",0);
 		} else if(showLevels == 3){
+			// The main panel stays under the store, so closing the store goes back to it.
+			mainPanel.SetActive(true);
 			ShowStore();
 			
 			PlayerPrefs.SetInt("fromGame",0);

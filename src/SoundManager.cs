@@ -32,7 +32,7 @@ public class SoundManager : MonoBehaviour
 	
 	public static void StopSoundFX(GameObject obj)
 	{
-		if(obj.audio && SoundFX())
+		if(obj.audio)
 		{
 			obj.audio.Stop ();
 		}
@@ -93,7 +93,7 @@ public class SoundManager : MonoBehaviour
 	
 	public static void StopMusic(GameObject obj)
 	{
-		if(obj.audio && GetMusic())
+		if(obj.audio)
 		{
 			obj.audio.Stop ();
 		}

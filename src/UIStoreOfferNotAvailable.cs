@@ -17,13 +17,13 @@ public class UIStoreOfferNotAvailable : MonoBehaviour
     {
         availableInText.text = "Currently not available.";
 
-        // Seconds holds only the seconds part of the span, so minutes come from Minutes.
+        // Seconds holds only the seconds part of the span; TotalMinutes keeps the hours in the minutes.
         TimeSpan ts = SaveData.airStrikeOffer.nextRecharge - DateTime.UtcNow;
         int secs = ts.Seconds;
         if (ts.TotalSeconds >= 0)
         {
             // For example, 2 minutes 5 seconds left shows "Available in 2:05".
-            availableInText.text = "Available in " + ts.Minutes + ":" + ((secs < 10) ? "0" + secs : secs.ToString());
+            availableInText.text = "Available in " + (int)ts.TotalMinutes + ":" + ((secs < 10) ? "0" + secs : secs.ToString());
         }
         else
         {

@@ -183,6 +183,9 @@ public class LevelTests
         g.PlayLevel(1, 3).Run("click AirStrikeButton");
         Assert.True(Game.Active("Store"));
         Assert.Equal(0f, Time.timeScale);
+        Game.Find<Level>().MainMenuToStore();
+        g.Run("wait 0.1", "click CloseStoreButton");
+        Assert.True(Game.Active("MainPanel"));
     }
 
     [Fact]

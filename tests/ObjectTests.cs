@@ -24,7 +24,11 @@ public class ObjectTests
     public void BarrelsChainAndKillZombiesInRange()
     {
         using var g = new Game();
-        g.PlayLevel(1, 3).Run(Game.Aim(2, -6), "wait 1.5");
+        g.PlayLevel(1, 3).Run(Game.Aim(2, -6));
+        for (int i = 0; i < 100 && !Host.Find("Explosion(Clone)"); i++) Host.Frame();
+        g.Run("wait 0.2");
+        Assert.True(LevelBackground.instance.flashEffects[0].color.r > 0.95f);
+        g.Run("wait 1.3");
         Assert.Empty(Object.FindObjectsOfType<Barrel>());
         Assert.Equal(1500, ScoreManager.GetScore());
         Assert.Equal(1, ZombieManager.GetZombieCount());
