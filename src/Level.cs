@@ -673,7 +673,7 @@ public class Level : MonoBehaviour
 	{
 		AdServiceController.ShowBannerAd();
 		// Closing the store over the lose or pause screen must keep time stopped.
-		if (!losePanel.gameObject.activeSelf && !pausePanel.activeSelf)
+		if (!losePanel.activeSelf && !pausePanel.activeSelf)
 		{
 			DoPause(false);
 		}

@@ -9,7 +9,7 @@ public class LevelBoxCollider : LevelSaveable
 {
 	public override Hashtable GetSaveData()
 	{
-		var boxCollider = (BoxCollider)base.collider;
+		var boxCollider = (BoxCollider)collider;
 		var saveData = base.GetSaveData();
 		saveData.Add("boxSizex", boxCollider.size.x);
 		saveData.Add("boxSizey", boxCollider.size.y);

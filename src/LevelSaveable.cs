@@ -13,7 +13,7 @@ public class LevelSaveable : MonoBehaviour
 	public virtual Hashtable GetSaveData()
 	{
 		var hashtable = new Hashtable();
-		hashtable.Add("prefabname", base.gameObject.name);
+		hashtable.Add("prefabname", gameObject.name);
 		hashtable.Add("posx", transform.position.x);
 		hashtable.Add("posy", transform.position.y);
 		hashtable.Add("posz", transform.position.z);

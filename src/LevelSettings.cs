@@ -16,7 +16,7 @@ public class LevelSettings : MonoBehaviour
 	public Hashtable GetSaveData()
 	{
 		var hashtable = new Hashtable();
-		hashtable.Add("prefabname", base.gameObject.name);
+		hashtable.Add("prefabname", gameObject.name);
 		hashtable.Add("projCount", projectiles.Length);
 		for (int i = 0; i < projectiles.Length; i++)
 		{

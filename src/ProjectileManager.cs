@@ -101,7 +101,7 @@ public class ProjectileManager : MonoBehaviour
 			}
 		}
 
-		Destroy(sprites[projectileIndex].gameObject);
+		Destroy(sprites[projectileIndex]);
 		projectileIndex++;
 		projectileCount--;
 

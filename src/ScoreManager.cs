@@ -129,7 +129,7 @@ public class ScoreManager : MonoBehaviour
 
 	public static int GetHighScore(string saveId)
 	{
-		GRSavableInt savedScore = (GRSavableInt)GRSavableInt.Get(saveId);
+		GRSavableInt savedScore = GRSavableInt.Get(saveId);
 
 		if(savedScore == null)
 			savedScore = new GRSavableInt();

@@ -76,18 +76,18 @@ public class TriggerMovingPlatform : LevelSaveable
     {
         base.SetData(h);
 
-        Vector3 posTo = new Vector3((float)float.Parse(h["pos2x"].ToString(), CultureInfo.InvariantCulture),
-                                    (float)float.Parse(h["pos2y"].ToString(), CultureInfo.InvariantCulture),
-                                    (float)float.Parse(h["pos2z"].ToString(), CultureInfo.InvariantCulture));
+        Vector3 posTo = new Vector3(float.Parse(h["pos2x"].ToString(), CultureInfo.InvariantCulture),
+                                    float.Parse(h["pos2y"].ToString(), CultureInfo.InvariantCulture),
+                                    float.Parse(h["pos2z"].ToString(), CultureInfo.InvariantCulture));
 
         position2.position = posTo;
 
-        Vector3 trigPos = new Vector3((float)float.Parse(h["trigx"].ToString(), CultureInfo.InvariantCulture),
-                                    (float)float.Parse(h["trigy"].ToString(), CultureInfo.InvariantCulture),
-                                    (float)float.Parse(h["trigz"].ToString(), CultureInfo.InvariantCulture));
+        Vector3 trigPos = new Vector3(float.Parse(h["trigx"].ToString(), CultureInfo.InvariantCulture),
+                                    float.Parse(h["trigy"].ToString(), CultureInfo.InvariantCulture),
+                                    float.Parse(h["trigz"].ToString(), CultureInfo.InvariantCulture));
 
         trigger.transform.position = trigPos;
 
-        timeFromTo =(float)float.Parse(h["moveTime"].ToString(), CultureInfo.InvariantCulture);
+        timeFromTo =float.Parse(h["moveTime"].ToString(), CultureInfo.InvariantCulture);
     }
 }

@@ -23,10 +23,10 @@ public class UnityAnalyticsIntegration : MonoBehaviour
         {
             {"level", level},
             {"result", result},
-            {"score", (int)score},
-            {"stars", (int)stars},
+            {"score", score},
+            {"stars", stars},
             {"airstrike", airstrike ? "true" : "false"},
-            {"gameTime", (float)gameTime},
+            {"gameTime", gameTime},
             {"version", "2.0.1"}
         };
 

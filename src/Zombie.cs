@@ -229,7 +229,7 @@ public class Zombie : MonoBehaviour
                 // play audio clip attached to the head object. otherwise audio destory
                 // pre maturely due to physics creating weird velocity on the rigidbody (it some time goes neagative for some reason
                 // i could set clip priority to high and it still gets killed off and no longer audible.
-                SoundManager.PlaySoundFX(headSprite.gameObject);
+                SoundManager.PlaySoundFX(headSprite);
 
                 // only remove head and play blood effect when projectile hits head
                 Destroy(headJoint);
