@@ -117,10 +117,9 @@ public class Level : MonoBehaviour
 		EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
 		Time.timeScale = 1f;
 		levelIndex = PlayerPrefs.GetInt("ltli");
-		Text startText = startHighscore;
 		string highscoreLabel = "high score " + ScoreManager.GetHighScore("score" + levelName);
 		highscoreText.text = highscoreLabel;
-		startText.text = highscoreLabel;
+		startHighscore.text = highscoreLabel;
 		// Levels are grouped in 60s; the displayed number is 1-60 within the group.
 		levelText.text = "Level " + (levelIndex % 60 + 1);
 		if (lastLevelIndex == levelIndex)
@@ -402,10 +401,9 @@ public class Level : MonoBehaviour
 		for (int i = 0; i < ProjectileManager.projectileCount; i++)
 		{
 			Vector3 hudProjectilePosition = ProjectileManager.GetHUDProjectilePosition(i);
-			float baseY = hudProjectilePosition.y;
 			float offsetY = 1.15f;
 			float staggerY = i % 2 != 0 ? 0.5f : 0f;
-			hudProjectilePosition.y = baseY + (offsetY + staggerY);
+			hudProjectilePosition.y += offsetY + staggerY;
 			Instantiate(scoreSoundPrefab, transform.position, Quaternion.identity);
 			ScoreManager.AddToScore(3000, hudProjectilePosition, true);
 			yield return new WaitForSeconds(0.6f);

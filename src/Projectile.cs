@@ -35,7 +35,7 @@ public class Projectile : MonoBehaviour
         // play sound
         if (collision.gameObject.layer != 8)
         {
-            GameObject bounce = (GameObject)Instantiate(bouncePrefab, transform.position, Quaternion.identity);
+            Instantiate(bouncePrefab, transform.position, Quaternion.identity);
         }
 
 		if(Time.time > nextCollisionTime)

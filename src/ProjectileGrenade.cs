@@ -41,7 +41,7 @@ public class ProjectileGrenade : Projectile
         // play sound
         if (collision.gameObject.layer != 8)
         {
-            GameObject bounce = (GameObject)Instantiate(bouncePrefab, transform.position, Quaternion.identity);
+            Instantiate(bouncePrefab, transform.position, Quaternion.identity);
         }
 
 		if(Time.time > nextCollisionTime)

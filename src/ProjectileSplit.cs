@@ -12,7 +12,7 @@ public class ProjectileSplit : Projectile
         {
 			hit = true;
 
-            GameObject bounce = (GameObject)Instantiate(bouncePrefab, transform.position, Quaternion.identity);
+            Instantiate(bouncePrefab, transform.position, Quaternion.identity);
 
             Projectile p1 = (Projectile)Instantiate(splitProjectile, transform.position, Quaternion.identity);
             ProjectileManager.liveProjectiles.Add(p1);

@@ -66,10 +66,8 @@ public class UnityAnalyticsIntegration : MonoBehaviour
     /// <summary>
     /// Sends the named event with only the version parameter.
     /// </summary>
-    public static void CustomEvent(string eventname)
+    public static void CustomEvent(string eventName)
     {
-        string eventName = eventname;
-
         IDictionary<string, object> parameters = new Dictionary<string, object>()
         {
             {"version", "2.0.1"}
