@@ -405,7 +405,7 @@ public class Level : MonoBehaviour
 			float staggerY = i % 2 != 0 ? 0.5f : 0f;
 			hudProjectilePosition.y += offsetY + staggerY;
 			Instantiate(scoreSoundPrefab, transform.position, Quaternion.identity);
-			ScoreManager.AddToScore(3000, hudProjectilePosition, true);
+			ScoreManager.AddToScore(Prefs.SCORE_EXTRA_BULLET, hudProjectilePosition, true);
 			yield return new WaitForSeconds(0.6f);
 		}
 		string unlockPref;

@@ -39,7 +39,7 @@ public class ProjectileBuck : Projectile
 		dir2 = rigidbody.velocity.normalized;
 		dir2 = Quaternion.AngleAxis(-12.5f, Vector3.forward) * dir2;
 
-		p1.rigidbody.AddForce(dir1 * 15000.0f);
-		p2.rigidbody.AddForce(dir2 * 15000.0f);
+		p1.rigidbody.AddForce(dir1 * ProjectileManager.projectileSpeed);
+		p2.rigidbody.AddForce(dir2 * ProjectileManager.projectileSpeed);
 	}
 }

@@ -19,14 +19,14 @@ public class ProjectileSplit : Projectile
 
             Vector3 dir1 = rigidbody.velocity.normalized;
             dir1 = Quaternion.AngleAxis(45, Vector3.forward) * dir1;
-            p1.rigidbody.AddForce(dir1 * 15000.0f);
+            p1.rigidbody.AddForce(dir1 * ProjectileManager.projectileSpeed);
 
             Projectile p2 = (Projectile)Instantiate(splitProjectile, transform.position, Quaternion.identity);
             ProjectileManager.liveProjectiles.Add(p2);
 
             Vector3 dir2 = rigidbody.velocity.normalized;
             dir2 = Quaternion.AngleAxis(-45, Vector3.forward) * dir2;
-            p2.rigidbody.AddForce(dir2 * 15000.0f);
+            p2.rigidbody.AddForce(dir2 * ProjectileManager.projectileSpeed);
 
             DestroyMe();
         }

@@ -238,7 +238,7 @@ public class Zombie : MonoBehaviour
                     bloodParticle.PlayParticleEffect();
 
                 // headshot gives increased score.
-                ScoreManager.AddToScore(2000, explosionPos, true);
+                ScoreManager.AddToScore(Prefs.SCORE_ZOMBIE_HEADSHOT, explosionPos, true);
             }
             else if (!projectileKill)
             {
@@ -253,13 +253,13 @@ public class Zombie : MonoBehaviour
                 SoundManager.PlaySoundFX(gameObject);
 
                 // air strike shots get more score
-                ScoreManager.AddToScore(1500, explosionPos, true);
+                ScoreManager.AddToScore(Prefs.SCORE_ZOMBIE_OBJECTHIT, explosionPos, true);
             }
             else
             {
                 //play audio sound for all hit zombies               
                 SoundManager.PlaySoundFX(gameObject);
-                ScoreManager.AddToScore(1000, explosionPos, true);
+                ScoreManager.AddToScore(Prefs.SCORE_ZOMBIE, explosionPos, true);
             }
 
 
