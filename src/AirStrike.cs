@@ -38,14 +38,14 @@ public class AirStrike : MonoBehaviour
 			// Each bomb spawns at a random point on the line from point1 to point2.
 			Vector3 position = Vector3.Lerp(instance.point1.position, instance.point2.position, Random.value);
 			GameObject go = (GameObject)Instantiate(instance.bomb);
-			AirStrikeBomb airStrike = go.GetComponent<AirStrikeBomb>();
+			AirStrikeBomb airStrikeBomb = go.GetComponent<AirStrikeBomb>();
 			go.transform.position = position;
 			// The first bomb always explodes after 0.6 s and the rest after 0.4 to 2.5 s.
-			airStrike.Init(i == 0?0.6f:Random.Range(0.4f,2.5f));
+			airStrikeBomb.Init(i == 0?0.6f:Random.Range(0.4f,2.5f));
 			// Only the first four of the ten bombs play a sound.
 			if(i < 4)
 			{
-				airStrike.PlaySound();
+				airStrikeBomb.PlaySound();
 			}
 		}
 		
@@ -57,20 +57,20 @@ public class AirStrike : MonoBehaviour
 		// Kills start one second after the drop. Each zombie then dies 0.05 to 0.1 s after the one
 		// before.
 		yield return new WaitForSeconds(1.0f);
-		Zombie[] zobies = FindObjectsOfType(typeof(Zombie)) as Zombie[]; 
-		foreach(Zombie z in zobies)
+		Zombie[] zombies = FindObjectsOfType(typeof(Zombie)) as Zombie[]; 
+		foreach(Zombie z in zombies)
 		{
 			z.KillZombie(true, Random.Range(5,20f), Vector2.up, z.transform.position);
 			yield return new WaitForSeconds(Random.Range(0.05f, 0.1f));
 		}
-		ZombieBat[] zobiebats = FindObjectsOfType(typeof(ZombieBat)) as ZombieBat[]; 
-		foreach(ZombieBat z in zobiebats)
+		ZombieBat[] zombieBats = FindObjectsOfType(typeof(ZombieBat)) as ZombieBat[]; 
+		foreach(ZombieBat z in zombieBats)
 		{
 			z.KillZombie(true, Random.Range(5,20f), Vector2.up, z.transform.position);
 			yield return new WaitForSeconds(Random.Range(0.05f, 0.1f));
 		}
-		ZombieWalk[] zobiewalk = FindObjectsOfType(typeof(ZombieWalk)) as ZombieWalk[]; 
-		foreach(ZombieWalk z in zobiewalk)
+		ZombieWalk[] zombieWalks = FindObjectsOfType(typeof(ZombieWalk)) as ZombieWalk[]; 
+		foreach(ZombieWalk z in zombieWalks)
 		{
 			// ZombieWalk.KillZombie takes an extra argument, passed as null here.
 			z.KillZombie(true, null, Random.Range(5,20f), Vector2.up, z.transform.position);

@@ -10,9 +10,9 @@ public class Explosion : MonoBehaviour
 		usa.PlayAnim();
 		
 		// Shakes the main camera for 0.5 s with a random offset up to 0.2 units.
-		Transform thisTransform = Camera.main.transform;
+		Transform cameraTransform = Camera.main.transform;
 		Vector3 shakeOffset = Vector3.zero;
-		Vector3 startPos = thisTransform.position;
+		Vector3 startPos = cameraTransform.position;
 		
 		float shakeTime = 0.5f;
 		float shakeAmount = 0.2f;
@@ -23,13 +23,13 @@ public class Explosion : MonoBehaviour
             shakeOffset = Random.insideUnitSphere * shakeAmount;
 		
             shakeTime -= Time.deltaTime;
-            thisTransform.position = startPos + shakeOffset;
+            cameraTransform.position = startPos + shakeOffset;
  
             yield return 0;
         }
                
         // Returns the camera to where it was when the shake began.
-        thisTransform.position = startPos;
+        cameraTransform.position = startPos;
 		shakeOffset = Vector3.zero;
 	}
 }

@@ -48,7 +48,7 @@ public class Level : MonoBehaviour
 	private static bool askToUseAirstrike;
 	private static bool warmUpShaders;
 	private static string chapterNumber =  string.Empty;
-	private bool canSumbitData = true;
+	private bool canSubmitData = true;
 	private float gameTimer;
 	private bool canPressEscape;
 	private bool loadNextStarted;
@@ -111,7 +111,7 @@ public class Level : MonoBehaviour
 	{
 		canPressEscape = false;
 		gameTimer = Time.time;
-		canSumbitData = true;
+		canSubmitData = true;
 		soundSetting.isOn = !SoundManager.GetMusic();
 		// Unsubscribed in OnDisable; the handler is static and routes through instance.
 		EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
@@ -795,10 +795,10 @@ public class Level : MonoBehaviour
 	}
 	private void SubmitLevelData(int level, string result, int score, int stars, bool airstrike, float gameTime)
 	{
-		if (canSumbitData)
+		if (canSubmitData)
 		{
 			UnityAnalyticsIntegration.LevelPlayed(level, result, score, stars, airstrike, gameTime);
-			canSumbitData = false;
+			canSubmitData = false;
 		}
 	}
 }

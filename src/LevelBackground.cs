@@ -39,17 +39,17 @@ public class LevelBackground : MonoBehaviour
 	public IEnumerator DoPlayFlashEffect()
 	{
 		flashPlaying = true;
-		var array = new Color[flashEffects.Length];
+		var colorBeforeFlash = new Color[flashEffects.Length];
 		for (int i = 0; i < flashEffects.Length; i++)
 		{
-			array[i] = flashEffects[i].color;
+			colorBeforeFlash[i] = flashEffects[i].color;
 		}
 		float maxMs = 0.2f;
 		for (float ms = 0f; ms <= maxMs; ms += Time.deltaTime)
 		{
 			for (int i = 0; i < flashEffects.Length; i++)
 			{
-				flashEffects[i].color = Color.Lerp(array[i], Color.white, ms / maxMs);
+				flashEffects[i].color = Color.Lerp(colorBeforeFlash[i], Color.white, ms / maxMs);
 			}
 			yield return 0;
 		}
@@ -57,7 +57,7 @@ public class LevelBackground : MonoBehaviour
 		{
 			for (int i = 0; i < flashEffects.Length; i++)
 			{
-				flashEffects[i].color = Color.Lerp(Color.white, array[i], ms / maxMs);
+				flashEffects[i].color = Color.Lerp(Color.white, colorBeforeFlash[i], ms / maxMs);
 			}
 			yield return 0;
 		}

@@ -73,10 +73,10 @@ public class MainMenu : MonoBehaviour {
 		loadingImage.SetActive(false);
 		// All panels are closed first so only the one chosen below is shown.
 		DeactivateAllPanels();
-		int showLevels = PlayerPrefs.GetInt("fromGame");
+		int fromGame = PlayerPrefs.GetInt("fromGame");
 		
 		//coming form game, last level was won or quit
-		if(showLevels == 1){
+		if(fromGame == 1){
 			menuState = MENU_LEVEL_SELECT;
 			// Cleared right away so a later reload of the menu goes to the main panel.
 			PlayerPrefs.SetInt("fromGame",0);
@@ -104,11 +104,11 @@ public class MainMenu : MonoBehaviour {
 			}
 			// Writes the prefs to disk now so the cleared "fromGame" is kept if the app is closed.
 			PlayerPrefs.Save();
-		} else if(showLevels == 2){ /// fromGame = 2 coming from back button, 0 if from logo screen
+		} else if(fromGame == 2){ /// fromGame = 2 coming from back button, 0 if from logo screen
 			menuState = MENU_THEME;
 			DisplayThemeSelect();
 			PlayerPrefs.SetInt("fromGame",0);
-		} else if(showLevels == 3){
+		} else if(fromGame == 3){
 			// The main panel stays under the store, so closing the store goes back to it.
 			mainPanel.SetActive(true);
 			ShowStore();

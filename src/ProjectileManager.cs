@@ -184,9 +184,9 @@ public class ProjectileManager : MonoBehaviour
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-			Vector3 test = ray.origin + reticuleOffset;
-			test.z = shootPoint.position.z;
-			lastTouchPoint = test;
+			Vector3 touchPoint = ray.origin + reticuleOffset;
+			touchPoint.z = shootPoint.position.z;
+			lastTouchPoint = touchPoint;
 			
 			if(Physics.Raycast(ray, out touchHit, 100.0f, fireTouchMask) &&
 				(touchHit.transform.gameObject.layer == 12))
@@ -196,11 +196,11 @@ public class ProjectileManager : MonoBehaviour
 					reticule.FadeIn();
 				}
 				
-				reticule.SetPos(test);
+				reticule.SetPos(touchPoint);
 				
-				if(test.x > armJoint.position.x)
+				if(touchPoint.x > armJoint.position.x)
 				{
-					armJoint.LookAt(test);
+					armJoint.LookAt(touchPoint);
 					
 					// fix the rotation
 					armRot = armJoint.eulerAngles;
@@ -209,7 +209,7 @@ public class ProjectileManager : MonoBehaviour
 					
 					armJoint.eulerAngles = armRot;
 				}
-				else if(test.y > armJoint.position.y)
+				else if(touchPoint.y > armJoint.position.y)
 				{
 					// fix the rotation
 					armRot.x = -90.0f;

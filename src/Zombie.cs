@@ -94,14 +94,14 @@ public class Zombie : MonoBehaviour
         // Layers 8, 10 and 14 never cause a kill.
         if (c.gameObject.layer != 8 && c.gameObject.layer != 14 && c.gameObject.layer != 10)
         {
-            bool headShot = true;
+            bool projectileKill = true;
 
             if (c.gameObject.layer != 9)
-                headShot = false;
+                projectileKill = false;
 
-            // The fifth argument passed is false, and the layer result goes in as projectileKill.
+            // The fifth argument, headShot, is false; only a projectile (layer 9) makes a projectile kill.
             if (c.gameObject.rigidbody)
-                KillZombie(false, c.gameObject.rigidbody.velocity.magnitude, c.gameObject.rigidbody.velocity.normalized, collider.ClosestPointOnBounds(c.transform.position), false, headShot);
+                KillZombie(false, c.gameObject.rigidbody.velocity.magnitude, c.gameObject.rigidbody.velocity.normalized, collider.ClosestPointOnBounds(c.transform.position), false, projectileKill);
         }
     }
 
